@@ -34,6 +34,16 @@ namespace nspEasyAsuro2p0 {
         None
     }
 
+    public enum enuDraggingState {
+        Normal,
+        AcrossBorder
+    }
+
+    public enum enuGlueState {
+        Unglued,
+        Glued
+    }
+
     /// <summary>
     /// The first five members describe a direction of flow; Non means no flow and stops it.
     /// </summary>
@@ -79,8 +89,8 @@ namespace nspEasyAsuro2p0 {
 
 
     /// <summary>
-    /// Token codes start at 128 and run consecutively to 144, so every value sets the high bit of a
-    /// byte and fits in one unsigned byte.
+    /// Token codes start at 128 and run consecutively to 145, so every value sets the high bit of a
+    /// byte and fits in one unsigned byte; CMD_Actua is a flag bit, not a token.
     /// </summary>
     public enum enuTokenTypes {
         // Start of Each Vio
@@ -117,6 +127,10 @@ namespace nspEasyAsuro2p0 {
         COM_TKN_EJA = 143,
         // Got Jump Address
         COM_TKN_GJA = 144,
+        // Goto argument, patched with the label address
+        COM_TKN_ARG = 145,
+        // Actuator bit on top of the code looked up from VioTypes
+        CMD_Actua = 0x40,
     }
 
     #endregion
@@ -183,6 +197,18 @@ namespace nspEasyAsuro2p0 {
         CommStatus
     }
 
+    public enum enuHmiBtnCol {
+        Blue,
+        Green,
+        Orange,
+        Red,
+        Yellow
+    }
+
+    public enum enuCommandButtonType {
+        eRunInterpreter
+    }
+
     /// <summary>
     /// Indicator states for the buttons, grouped as Busy, Passed and Failed for each action.
     /// </summary>
@@ -226,6 +252,23 @@ namespace nspEasyAsuro2p0 {
         WaitingForAnyMessageResponse,
         PackageResponseTimeOut,
         PackageResponseTimeInn
+    }
+
+    // Packer receive state machine, in the order of the package bytes
+    public enum ReceiverState {
+        RCV_STE_WFR_PKG_STX,
+        RCV_STE_WFR_PKG_VLL,
+        RCV_STE_WFR_PKG_NUM,
+        RCV_STE_WFR_PMS_SDR,
+        RCV_STE_WFR_PMS_ADS,
+        RCV_STE_WFR_MSG_NUM,
+        RCV_STE_WFR_MSG_TYP,
+        RCV_STE_WFR_MSG_CMD,
+        RCV_STE_WFR_MSG_LEN,
+        RCV_STE_WFR_MSG_DTA,
+        RCV_STE_WFR_RPG_STE,
+        RCV_STE_WFR_PKG_CHK,
+        RCV_STE_WFR_PKG_ETX
     }
     #endregion
     #region State OfMachines Attributes
@@ -286,6 +329,17 @@ namespace nspEasyAsuro2p0 {
         HandleRobotAliveRequest,
         WaitingForRobotAliveRequestFinished
 
+    }
+
+    // Communicator Object State Machine
+    public enum enuComObjStmSte {
+        Idle,
+        DebugIdle,
+        WaitForRobotMessageResponse,
+        WaitForStateMachineAliveRequest,
+        WaitForStateMachineStartSignal,
+        InitStateMachineControlledFunctions,
+        PrepairRobotTransmitMessage
     }
 
     public enum enuRbtPgeStmSte {

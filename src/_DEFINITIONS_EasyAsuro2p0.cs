@@ -137,6 +137,13 @@ namespace nspEasyAsuro2p0
     //****************************************************************
     // DEFINITIONS
     //****************************************************************
+    public delegate void dgtInternalRobotMessage(stuIrm utsIrm);
+    public delegate void dgtInternalRobotMessageWithPackageNumber(stuIrm utsIrm);
+    public delegate void dgtSingleCharacterSocket(byte yRxChr);
+    public delegate void dgtComportSelection(string sPorNam);
+    public delegate void dgtFormComportSelectOpenRequest();
+    public delegate bool dgtRunVioFlowInterpreter(bool bUnu);
+
     public struct stuBroadcastRobotMessage
     {
         /// <summary>

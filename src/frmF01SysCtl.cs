@@ -395,7 +395,8 @@ namespace nspEasyAsuro2p0
 
       private void vHandelVioResizing()
       {
-
+         // InitializeComponent can raise Resize before the placer exists
+         if (_clsF12VioPlc == null) return;
 
          // Handle the visual objects
          vCalculateAllVisualObjectsDimensions();
@@ -731,7 +732,7 @@ namespace nspEasyAsuro2p0
       {
 
          // The list counts the VIOs only, not the START or the STOP
-         for (int iVioTypVioBtnCnt = 0; iVioTypVioBtnCnt < (int)enuVioType.__maxVioType; iVioTypVioBtnCnt++)
+         for (int iVioTypVioBtnCnt = 0; iVioTypVioBtnCnt < (int)enuVioType.VIO_CNT; iVioTypVioBtnCnt++)
          {
 
             clsF17VioTypes.lstVioTyp[iVioTypVioBtnCnt].tbnVioBtn.Enabled = false;
@@ -741,7 +742,7 @@ namespace nspEasyAsuro2p0
       public void vEnableVioButtonX(enuVioType eVioTyp)
       {
 
-         for (enuVioType eVioTypCnt = enuVioType.STA; eVioTypCnt < enuVioType.__maxVioType; eVioTypCnt++)
+         for (enuVioType eVioTypCnt = enuVioType.STA; eVioTypCnt < enuVioType.VIO_CNT; eVioTypCnt++)
          {
             if (eVioTypCnt == eVioTyp)
             {
@@ -898,7 +899,7 @@ namespace nspEasyAsuro2p0
 
       public enuVioType iFindVioTypeByStringName(string sVioNam)
       {
-         for(int iVioTypCnt =0; iVioTypCnt < (int)enuVioType.__maxVioType; iVioTypCnt++)
+         for(int iVioTypCnt =0; iVioTypCnt < (int)enuVioType.VIO_CNT; iVioTypCnt++)
          {
             if (clsF17VioTypes.lstVioTyp[iVioTypCnt].sVioTxt.ToLower() == sVioNam.ToLower()) return (enuVioType)iVioTypCnt;
          }
@@ -915,7 +916,7 @@ namespace nspEasyAsuro2p0
       {
 
 
-         for (int iVioTypCnt = 0; iVioTypCnt < (int)enuVioType.__maxVioType; iVioTypCnt++)
+         for (int iVioTypCnt = 0; iVioTypCnt < (int)enuVioType.VIO_CNT; iVioTypCnt++)
          {
             clsF17VioTypes.stuVioTypDta stVioTypDta =   clsF17VioTypes.lstVioTyp[iVioTypCnt];
             if (stVioTypDta.eVioTyp == eVioTyp)
@@ -947,9 +948,9 @@ namespace nspEasyAsuro2p0
 
       public void vRemoveToolButtonsFromToolbarStrip()
       {
-         for (int iIx = 0; iIx < (int)enuVioType.__maxVioType; iIx++)
+         for (int iIx = 0; iIx < (int)enuVioType.VIO_CNT; iIx++)
          {
-            // This always removes the first item, so it clears the first __maxVioType items no
+            // This always removes the first item, so it clears the first VIO_CNT items no
             // matter what order they are in.
             this.tspVioTyp.Items.Remove(this.tspVioTyp.Items[0]);
          }
@@ -960,7 +961,7 @@ namespace nspEasyAsuro2p0
       {
          // Now calculate the size of each button ...
 
-         for (int iIx = 0; iIx < (int)enuVioType.__maxVioType; iIx++)
+         for (int iIx = 0; iIx < (int)enuVioType.VIO_CNT; iIx++)
          {
             ToolStripButton tsbAdd = new ToolStripButton();
             tsbAdd.AutoSize = false;
@@ -3033,7 +3034,6 @@ namespace nspEasyAsuro2p0
          this.panel2.Name = "panel2";
          this.panel2.Size = new System.Drawing.Size(449, 296);
          this.panel2.TabIndex = 18;
-         this.panel2.Visible = false;
          // 
          // btnShwTknLst
          // 
@@ -3098,7 +3098,6 @@ namespace nspEasyAsuro2p0
          this.panel1.Name = "panel1";
          this.panel1.Size = new System.Drawing.Size(347, 255);
          this.panel1.TabIndex = 17;
-         this.panel1.Visible = false;
          // 
          // comboBox1
          // 
