@@ -3641,12 +3641,6 @@ namespace nspEasyAsuro2p0
                     break;
                 case enuVioType.DLY:
                     cbx000 = cbxCreateCombobox000(vio.pnl);
-                    if (lstCbxTxt.Count != 0)
-                    {
-                        // The saved delay text is added to the label list, not selected in the
-                        // combo box. The delay always starts at index 0.
-                        _lstLblNam.Add(lstCbxTxt[0]);
-                    }
                     tbxCreateLabel000(vio.pnl);
 
                     for (iAsrCnt = 0; iAsrCnt < 256; iAsrCnt++)
@@ -3655,6 +3649,11 @@ namespace nspEasyAsuro2p0
                     }
 
                     cbx000.SelectedIndex = 0;
+                    if (lstCbxTxt.Count != 0)
+                    {
+                        // A loaded delay selects its saved value
+                        cbx000.SelectedItem = lstCbxTxt[0];
+                    }
 
                     break;
                 default:

@@ -23,6 +23,7 @@ namespace nspEasyAsuro2p0
         public frmAppSta()
         {
             this.ShowInTaskbar = false;
+            this.Opacity = 0;
 
             new F03frmAppStaUppDsp().ShowDialog();
 
@@ -41,17 +42,19 @@ namespace nspEasyAsuro2p0
             _frmF01SysCtl.vHmiButtonIndicatorHandler(enuHmiBtnInd.AllEnabled);
         }
 
-        // The start form itself never shows
-        protected override void SetVisibleCore(bool value)
+        // The start form itself hides as soon as Application.Run shows it (a form that is never
+        // shown keeps Mono's message loop spinning)
+        protected override void OnShown(EventArgs e)
         {
-            base.SetVisibleCore(false);
+            base.OnShown(e);
+            this.Hide();
         }
 
         private void vOpenComportSelectionForm()
         {
             frmComPorSel frmCptSel = new frmComPorSel();
             frmCptSel.sktF01ComPorSel = new dgtComportSelection(vSendComportSettings);
-            frmCptSel.vSetFormPosition(_frmF01SysCtl.Left + _frmF01SysCtl.Width / 2, _frmF01SysCtl.Top + 50);
+            frmCptSel.vSetFormPosition(_frmF01SysCtl.Left + _frmF01SysCtl.Width / 2, _frmF01SysCtl.Top + 120);
             frmCptSel.Show(_frmF01SysCtl);
         }
 

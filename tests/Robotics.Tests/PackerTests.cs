@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using nspEasyAsuro2p0;
 using Xunit;
 
@@ -18,6 +20,33 @@ namespace Robotics.Tests
             byte ySum = 0;
             foreach (byte y in yaPkg) ySum += y;
             Assert.Equal(170, ySum);
+        }
+
+        [Fact]
+        public void OnlyAGoodAnswerOfTheRobotToTheLastPackageIsPassedOn()
+        {
+            var pkr = new clsPacker(1, 2, false);
+            var lstRx = new List<stuIrm>();
+            pkr.sktF81DtaOut = utsIrm => lstRx.Add(utsIrm);
+            MethodInfo miRx = typeof(clsPacker).GetMethod("vF81RxModeIncomingDataHandler", BindingFlags.NonPublic | BindingFlags.Instance);
+            void vReceive(byte[] yaPkg) { foreach (byte y in yaPkg) miRx.Invoke(pkr, new object[] { y }); }
+            // The first package sent is number 0, so the answer must be number 1
+            pkr.yaHandleConvertingInternalRobotMessageToPackage(new stuIrm { yTgmSdr = 1, yTgmAds = 2, eMsgTyp = enuXrmTyp.Network, eMsgCmd = enuXrmCmd.NetworkAliveRequest });
+            var utsAck = new stuIrm { yTgmSdr = 2, yTgmAds = 1, eMsgTyp = enuXrmTyp.Acknowledge, eMsgCmd = enuXrmCmd.NetworkAliveRequest };
+            byte[] yaGood = pkr.yaCreatePackage(utsAck, 1);
+
+            byte[] yaBadSum = (byte[])yaGood.Clone();
+            yaBadSum[4]++;
+            byte[] yaBadEtx = (byte[])yaGood.Clone();
+            yaBadEtx[yaBadEtx.Length - 1] = 4;
+            vReceive(yaBadSum);
+            vReceive(yaBadEtx);
+            vReceive(pkr.yaCreatePackage(utsAck, 3));
+            vReceive(pkr.yaCreatePackage(new stuIrm { yTgmSdr = 5, yTgmAds = 1, eMsgTyp = enuXrmTyp.Acknowledge }, 1));
+            Assert.Empty(lstRx);
+
+            vReceive(yaGood);
+            Assert.Equal(enuXrmTyp.Acknowledge, Assert.Single(lstRx).eMsgTyp);
         }
     }
 }

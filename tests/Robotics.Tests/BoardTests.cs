@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using nspEasyAsuro2p0;
+using Xunit;
+
+namespace Robotics.Tests
+{
+    [Collection("Program")]
+    public class BoardTests
+    {
+        private readonly ProgramFixture fx;
+
+        public BoardTests(ProgramFixture fx)
+        {
+            this.fx = fx;
+            fx.plc.vClearVioBoard();
+        }
+
+        private bool bRunInterpreter(out List<string> lstMsg)
+        {
+            bool bRes = false;
+            lstMsg = ProgramFixture.lstRunAnswering(() => bRes = fx.plc.bF12RunVioFlowInterpreter(true));
+            return bRes;
+        }
+
+        [Fact]
+        public void MainWindowStartsWithItsResourcesAndEnabledRedButtons()
+        {
+            Assert.True(fx.frmMai.Visible);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is F03frmAppStaUppDsp);
+            ToolStripItem tsbDld = fx.tsi("tspVioCmd", "tsbDld");
+            Assert.True(tsbDld.Enabled);
+            Assert.Equal(enuHmiBtnCol.Red, tsbDld.Tag);
+            Assert.NotNull(tsbDld.Image);
+            Assert.Contains("Driving", clsTokenTypes.lstGetListWithAllDifferentActorTypes());
+        }
+
+        [Fact]
+        public void PlacedBlocksJoinIllegalOnesAreRefusedDragMovesAndRightClickDeletes()
+        {
+            fx.vClickField(0, 0);
+            // On an empty board only the Start button is offered
+            Assert.True(fx.tsi("tspVioTyp", "tsbVioSta").Enabled);
+            Assert.False(fx.tsi("tspVioTyp", "toolStripButton1").Enabled);
+            fx.lstPlace(enuVioType.STA);
+            Assert.NotEmpty(fx.lstPlace(enuVioType.THN));
+            Assert.Null(fx.plc[1, 0]);
+            fx.lstPlace(enuVioType.ACT);
+            fx.cbx(1, 0, "Cbx000").SelectedItem = "Driving";
+            fx.cbx(1, 0, "Cbx001").SelectedItem = "Forward";
+            Assert.Equal("10", fx.cbx(1, 0, "Cbx002").Text);
+            fx.lstPlace(enuVioType.STO);
+            Assert.Equal(new System.Drawing.Point(2, 0), fx.plc[1, 0].pntNxtVio0);
+
+            Assert.True(bRunInterpreter(out _));
+            Assert.Equal(new byte[] { 0x80, 0x40 | 0x02, 10, 107, 107, 0x81, 0 }, fx.plc.yaTknLst);
+
+            fx.vDragField(2, 0, 6, 5);
+            Assert.Null(fx.plc[2, 0]);
+            Assert.Equal(enuVioType.STO, fx.plc[6, 5].eVioTyp);
+            Assert.Null(fx.plc[1, 0].pntNxtVio0);
+
+            fx.vClickField(6, 5, MouseButtons.Right);
+            Assert.Null(fx.plc[6, 5]);
+        }
+
+        [Fact]
+        public void SensorElseAndGotoJumpAddressesArePatched()
+        {
+            fx.vClickField(0, 0);
+            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.STO })
+            {
+                fx.lstPlace(eVioTyp);
+            }
+            // Clicking the sensor puts the marker on its free Else side
+            fx.vClickField(3, 0);
+            fx.lstPlace(enuVioType.ELS);
+            fx.lstPlace(enuVioType.GTO);
+
+            Assert.True(bRunInterpreter(out _));
+            // STA, sensor Line/Equal 100, else address 5, STO, GTO to the label's address 1, no switch
+            Assert.Equal(new byte[] { 0x80, 0x20, 100, 5, 0x81, 0x86, 1, 0 }, fx.plc.yaTknLst);
+        }
+
+        [Fact]
+        public void SpeedAndDeltaSpeedAreConverted()
+        {
+            fx.vClickField(0, 0);
+            fx.lstPlace(enuVioType.STA);
+            fx.lstPlace(enuVioType.SPD);
+            fx.cbx(1, 0, "Cbx001").SelectedItem = "0";
+            fx.lstPlace(enuVioType.DSP);
+            fx.cbx(2, 0, "Cbx000").SelectedItem = "+5";
+            fx.cbx(2, 0, "Cbx001").SelectedItem = "-5";
+            fx.lstPlace(enuVioType.STO);
+
+            Assert.True(bRunInterpreter(out _));
+            // 10 cm/s is an odometer cycle of 1000 / (10 * 5) ms, 0 stays 0; a delta is negated
+            Assert.Equal(new byte[] { 0x80, 0x8B, 20, 0, 0x8C, 251, 5, 0x81, 0 }, fx.plc.yaTknLst);
+        }
+
+        [Fact]
+        public void OpenChainEndsAndAMissingStartAreRefused()
+        {
+            fx.vClickField(0, 0);
+            fx.lstPlace(enuVioType.STA);
+            fx.lstPlace(enuVioType.ACT);
+            Assert.False(bRunInterpreter(out List<string> lstMsg));
+            Assert.Equal(new[] { "No next connection to selected Vio found." }, lstMsg);
+
+            fx.plc.vClearVioBoard();
+            fx.vClickField(0, 0);
+            fx.lstPlace(enuVioType.LBL);
+            fx.lstPlace(enuVioType.STO);
+            Assert.False(bRunInterpreter(out lstMsg));
+            Assert.Equal(new[] { "No start Vio object found" }, lstMsg);
+        }
+
+        [Fact]
+        public void SavedBoardLoadsBackToTheSameProgram()
+        {
+            string sPth = Path.Combine(Path.GetTempPath(), "board.vio");
+            File.Delete(sPth);
+            fx.vClickField(0, 0);
+            fx.lstPlace(enuVioType.STA);
+            fx.lstPlace(enuVioType.DLY);
+            fx.cbx(1, 0, "Cbx000").SelectedItem = "25";
+            fx.lstPlace(enuVioType.STO);
+            Assert.True(bRunInterpreter(out _));
+            byte[] yaTkn = fx.plc.yaTknLst;
+            ToolStripItem[] tmi = fx.frmMai.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).ToArray();
+
+            ProgramFixture.lstRunAnswering(() => tmi.Single(i => i.Name == "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            Assert.True(File.Exists(sPth));
+            fx.plc.vClearVioBoard();
+            ProgramFixture.lstRunAnswering(() => tmi.Single(i => i.Name == "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+
+            Assert.Equal("25", fx.cbx(1, 0, "Cbx000").Text);
+            Assert.True(bRunInterpreter(out _));
+            Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x81, 0 }, yaTkn);
+            Assert.Equal(yaTkn, fx.plc.yaTknLst);
+        }
+
+        [Fact]
+        public void DebugPanelListsTheTokenProgram()
+        {
+            fx.vPlaceStartDrivingForwardStop();
+            Assert.True(fx.ctl<Panel>("panel1").Visible);
+
+            fx.ctl<Button>("btnStaVioItp").PerformClick();
+
+            string[] saLst = fx.ctl<ListBox>("lbxVioLst").Items.Cast<string>().ToArray();
+            Assert.Equal("00: 80, FF= 80, Start", saLst[1]);
+            Assert.Equal("01: 42, FF= 42, Do: Driving,Forward", saLst[2]);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using nspEasyAsuro2p0;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Robotics.Tests
+{
+    /// <summary>
+    /// Starts the program as Program.Main does (frmAppSta: splash, robot controller, main window),
+    /// with the debug switch file present, and closes the main window when the tests are done.
+    /// </summary>
+    public class ProgramFixture : IDisposable
+    {
+        private const string sDbgFil = ".\\hvw.dbg";
+        public readonly frmAppSta frmSta;
+        public readonly frmF01SysCtl frmMai;
+
+        public ProgramFixture()
+        {
+            File.WriteAllText(sDbgFil, "");
+            frmSta = new frmAppSta();
+            frmMai = Application.OpenForms.OfType<frmF01SysCtl>().Single();
+        }
+
+        public clsF12VioPlacer plc => frmMai.prpClsF12VioPlc;
+
+        public void Dispose()
+        {
+            frmMai.Close();
+            File.Delete(sDbgFil);
+        }
+
+        public T ctl<T>(string sNam) where T : Control => (T)frmMai.Controls.Find(sNam, true)[0];
+
+        public ToolStripItem tsi(string sStp, string sNam) => ctl<ToolStrip>(sStp).Items[sNam];
+
+        public ComboBox cbx(int x, int y, string sNam) => (ComboBox)plc[x, y].pnl.Controls[sNam];
+
+        /// <summary>A cleared board with Start, Actor (Driving, Forward, 10), Stop from field (0, 0).</summary>
+        public void vPlaceStartDrivingForwardStop()
+        {
+            plc.vClearVioBoard();
+            vClickField(0, 0);
+            lstPlace(enuVioType.STA);
+            lstPlace(enuVioType.ACT);
+            cbx(1, 0, "Cbx000").SelectedItem = "Driving";
+            cbx(1, 0, "Cbx001").SelectedItem = "Forward";
+            lstPlace(enuVioType.STO);
+        }
+
+        /// <summary>Presses a block button with the marker where it is; returns the messages shown.</summary>
+        public List<string> lstPlace(enuVioType eVioTyp) => lstRunAnswering(() => plc.vHandleVioPlacementOnMarkerVioFieldLocation(eVioTyp, new List<string>()));
+
+        private Point pntMoveMouseToField(int x, int y)
+        {
+            Control pnlBrd = ctl<Panel>("pnlVioGrd");
+            Cursor.Position = pnlBrd.PointToScreen(new Point(x * pnlBrd.Width / 12 + 5, y * pnlBrd.Height / 10 + 5));
+            return Cursor.Position;
+        }
+
+        private static void vRaise(Control c, string sEvt, MouseEventArgs mea) =>
+            typeof(Control).GetMethod(sEvt, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { mea });
+
+        /// <summary>
+        /// A user's click on board field (x, y): the mouse is moved there and pressed and released
+        /// on the board, or on the block that sits there.
+        /// </summary>
+        public void vClickField(int x, int y, MouseButtons eBtn = MouseButtons.Left)
+        {
+            pntMoveMouseToField(x, y);
+            var mea = new MouseEventArgs(eBtn, 1, 5, 5, 0);
+            if (plc[x, y] == null)
+            {
+                plc.evtVioBoardMouseDown(ctl<Panel>("pnlVioGrd"), mea);
+                return;
+            }
+            Panel pnl = plc[x, y].pnl;
+            vRaise(pnl, "OnMouseDown", mea);
+            vRaise(pnl, "OnMouseUp", mea);
+        }
+
+        /// <summary>A user drags the block on field (x, y) to field (xTo, yTo).</summary>
+        public void vDragField(int x, int y, int xTo, int yTo)
+        {
+            pntMoveMouseToField(x, y);
+            var mea = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            Panel pnl = plc[x, y].pnl;
+            vRaise(pnl, "OnMouseDown", mea);
+            pntMoveMouseToField(xTo, yTo);
+            plc.evtVioObjectMouseMove(pnl, mea);
+            plc.evtVioObjectMouseUp(pnl, mea);
+        }
+
+        /// <summary>
+        /// Runs the action while a WinForms timer answers every modal form it opens (message boxes,
+        /// file dialogs) with answer, or closes it; returns the texts of the forms it met.
+        /// </summary>
+        public static List<string> lstRunAnswering(Action act, Action<Form> answer = null)
+        {
+            var lstTxt = new List<string>();
+            var frmsBefore = Application.OpenForms.Cast<Form>().ToList();
+            var tmr = new Timer { Interval = 100 };
+            tmr.Tick += (s, e) =>
+            {
+                foreach (Form frm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !frmsBefore.Contains(f)).ToList())
+                {
+                    FieldInfo fiTxt = frm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    lstTxt.Add(fiTxt != null ? (string)fiTxt.GetValue(frm) : frm.Text);
+                    if (answer != null) answer(frm); else frm.Close();
+                }
+            };
+            tmr.Start();
+            try { act(); } finally { tmr.Stop(); tmr.Dispose(); }
+            return lstTxt;
+        }
+
+        /// <summary>Answers a save or open file dialog with the file path sPth.</summary>
+        public static Action<Form> answerFileDialog(string sPth) => frm =>
+        {
+            frm.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = sPth;
+            frm.Controls.OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        };
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using nspEasyAsuro2p0;
+using Xunit;
+
+namespace Robotics.Tests
+{
+    /// <summary>
+    /// The robot jobs through the program's own chain, from the main window down to the robot
+    /// stand-in on its terminal, selected as a user does in Options > Select Comport.
+    /// </summary>
+    [Collection("Program")]
+    public class RobotTests : IClassFixture<RobotStandIn>
+    {
+        private readonly ProgramFixture fx;
+        private readonly RobotStandIn rbt;
+
+        public RobotTests(ProgramFixture fx, RobotStandIn rbt)
+        {
+            this.fx = fx;
+            this.rbt = rbt;
+            if (!Application.OpenForms.OfType<frmComPorSel>().Any())
+            {
+                ((ToolStripMenuItem)fx.tsi("mnuStp", "tspMaiMnuOpt")).DropDownItems["tmiMaiOptCpt"].PerformClick();
+                var cbx = (ComboBox)Application.OpenForms.OfType<frmComPorSel>().Single().Controls["cbxComPorSel"];
+                cbx.SelectedItem = "/dev/ttyS" + RobotStandIn.iPorNum;
+            }
+            rbt.vSend("unmute");
+        }
+
+        private ToolStripItem tsb(string sNam) => fx.tsi(sNam == "tsbRcs" ? "tspRbtCom" : "tspVioCmd", sNam);
+
+        private void vPressAndWaitFor(string sBtn, enuHmiBtnCol eCol)
+        {
+            tsb(sBtn).PerformClick();
+            RobotStandIn.Assert(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol);
+        }
+
+        [Fact]
+        public void CommunicationCheckTurnsTheCommunicationButtonGreen()
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
+            Assert.Contains("received Network NetworkAliveRequest data: ", rbt.lstOut());
+        }
+
+        [Fact]
+        public void DownloadSendsTheBoardsTokenProgram()
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            fx.vPlaceStartDrivingForwardStop();
+
+            vPressAndWaitFor("tsbDld", enuHmiBtnCol.Green);
+
+            Assert.Contains("received Program ProgramDownloadRequest data: 80 42 0a 6b 6b 81 00", rbt.lstOut());
+        }
+
+        [Theory]
+        [InlineData("tsbRun", "received Program ProgramRunRequest data: ")]
+        [InlineData("tsbDlr", "received Program ProgramRunRequest data: 80 42 0a 6b 6b 81 00")]
+        [InlineData("tsbRst", "received Program ProgramWarmResetRequest data: ")]
+        public void RunDownloadAndRunAndResetPass(string sBtn, string sRbtOut)
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            fx.vPlaceStartDrivingForwardStop();
+            Assert.True(fx.plc.bF12RunVioFlowInterpreter(true));
+
+            vPressAndWaitFor(sBtn, enuHmiBtnCol.Green);
+
+            Assert.Contains(sRbtOut, rbt.lstOut());
+        }
+
+        [Fact]
+        public void ARequestTheRobotDoesNotAnswerFails()
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            rbt.vSend("mute");
+
+            vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
+
+            Assert.Equal(enuHmiBtnCol.Red, tsb("tsbRcs").Tag);
+        }
+
+        [Fact]
+        public void ButtonsSendNothingWithoutCommunicationOrWithABrokenBoard()
+        {
+            fx.vPlaceStartDrivingForwardStop();
+            rbt.vSend("mute");
+            vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
+            int iRbtOut = rbt.lstOut().Count;
+            // A red button answers "no communication" and sends nothing
+            tsb("tsbDld").PerformClick();
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal(iRbtOut, rbt.lstOut().Count);
+
+            rbt.vSend("unmute");
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            fx.vClickField(2, 0, MouseButtons.Right);
+            iRbtOut = rbt.lstOut().Count;
+            List<string> lstMsg = ProgramFixture.lstRunAnswering(() => tsb("tsbDld").PerformClick());
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal(new[] { "No next connection to selected Vio found." }, lstMsg);
+            Assert.Equal(iRbtOut, rbt.lstOut().Count);
+            Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
+        }
+
+        [Fact]
+        public void RobotsOwnMessagesReachTheMainWindowsSocket()
+        {
+            var lstRx = new List<stuIrm>();
+            object clsRbtCtl = typeof(frmAppSta).GetField("_clsF51RbtCtl", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(fx.frmSta);
+            PropertyInfo piSkt = clsRbtCtl.GetType().GetProperty("rxDtaOutSkt");
+            piSkt.SetValue(clsRbtCtl, new dgtInternalRobotMessage(m => { lock (lstRx) lstRx.Add(m); }));
+            try
+            {
+                rbt.vSend("awake");
+                rbt.vSend("number 4");
+                for (int i = 0; i < 3; i++) rbt.vSend("battery");
+                RobotStandIn.Assert(() => { lock (lstRx) return lstRx.Count >= 3; });
+                System.Threading.Thread.Sleep(300);
+
+                lock (lstRx)
+                {
+                    Assert.Equal(new[] { enuXrmCmd.RobotAwakeReport, enuXrmCmd.RobotNumberSpeakMessage, enuXrmCmd.RobotLowBatteryAlarm }, lstRx.Select(m => m.eMsgCmd).ToArray());
+                    Assert.All(lstRx, m => Assert.Equal(enuXrmTyp.Robot, m.eMsgTyp));
+                    Assert.Equal(new byte[] { 4 }, lstRx[1].yaMsgDta);
+                }
+            }
+            finally
+            {
+                piSkt.SetValue(clsRbtCtl, new dgtInternalRobotMessage(fx.frmMai.vF01TxModeIncomingDataHandler));
+            }
+        }
+    }
+}
