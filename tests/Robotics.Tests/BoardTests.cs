@@ -130,12 +130,11 @@ namespace Robotics.Tests
             fx.lstPlace(enuVioType.STO);
             Assert.True(bRunInterpreter(out _));
             byte[] yaTkn = fx.plc.yaTknLst;
-            ToolStripItem[] tmi = fx.frmMai.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).ToArray();
 
-            ProgramFixture.lstRunAnswering(() => tmi.Single(i => i.Name == "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog(sPth));
             Assert.True(File.Exists(sPth));
             fx.plc.vClearVioBoard();
-            ProgramFixture.lstRunAnswering(() => tmi.Single(i => i.Name == "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
 
             Assert.Equal("25", fx.cbx(1, 0, "Cbx000").Text);
             Assert.True(bRunInterpreter(out _));

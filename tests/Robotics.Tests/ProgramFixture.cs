@@ -41,6 +41,8 @@ namespace Robotics.Tests
 
         public ToolStripItem tsi(string sStp, string sNam) => ctl<ToolStrip>(sStp).Items[sNam];
 
+        public ToolStripItem tmi(string sMnu, string sNam) => ((ToolStripMenuItem)tsi("mnuStp", sMnu)).DropDownItems[sNam];
+
         public ComboBox cbx(int x, int y, string sNam) => (ComboBox)plc[x, y].pnl.Controls[sNam];
 
         /// <summary>A cleared board with Start, Actor (Driving, Forward, 10), Stop from field (0, 0).</summary>
@@ -58,11 +60,10 @@ namespace Robotics.Tests
         /// <summary>Presses a block button with the marker where it is; returns the messages shown.</summary>
         public List<string> lstPlace(enuVioType eVioTyp) => lstRunAnswering(() => plc.vHandleVioPlacementOnMarkerVioFieldLocation(eVioTyp, new List<string>()));
 
-        private Point pntMoveMouseToField(int x, int y)
+        private void vMoveMouseToField(int x, int y)
         {
             Control pnlBrd = ctl<Panel>("pnlVioGrd");
             Cursor.Position = pnlBrd.PointToScreen(new Point(x * pnlBrd.Width / 12 + 5, y * pnlBrd.Height / 10 + 5));
-            return Cursor.Position;
         }
 
         private static void vRaise(Control c, string sEvt, MouseEventArgs mea) =>
@@ -74,7 +75,7 @@ namespace Robotics.Tests
         /// </summary>
         public void vClickField(int x, int y, MouseButtons eBtn = MouseButtons.Left)
         {
-            pntMoveMouseToField(x, y);
+            vMoveMouseToField(x, y);
             var mea = new MouseEventArgs(eBtn, 1, 5, 5, 0);
             if (plc[x, y] == null)
             {
@@ -89,11 +90,11 @@ namespace Robotics.Tests
         /// <summary>A user drags the block on field (x, y) to field (xTo, yTo).</summary>
         public void vDragField(int x, int y, int xTo, int yTo)
         {
-            pntMoveMouseToField(x, y);
+            vMoveMouseToField(x, y);
             var mea = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
             Panel pnl = plc[x, y].pnl;
             vRaise(pnl, "OnMouseDown", mea);
-            pntMoveMouseToField(xTo, yTo);
+            vMoveMouseToField(xTo, yTo);
             plc.evtVioObjectMouseMove(pnl, mea);
             plc.evtVioObjectMouseUp(pnl, mea);
         }

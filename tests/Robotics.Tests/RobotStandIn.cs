@@ -29,7 +29,7 @@ namespace Robotics.Tests
             _prc = Process.Start(psi);
             _prc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (_lstOut) _lstOut.Add(e.Data); };
             _prc.BeginOutputReadLine();
-            Assert(() => lstOut().Any(l => l.StartsWith("robot stand-in")));
+            vWaitUntil(() => lstOut().Any(l => l.StartsWith("robot stand-in")));
         }
 
         public List<string> lstOut() { lock (_lstOut) return _lstOut.ToList(); }
@@ -37,7 +37,7 @@ namespace Robotics.Tests
         public void vSend(string sCmd) { _prc.StandardInput.WriteLine(sCmd); _prc.StandardInput.Flush(); }
 
         /// <summary>Waits up to 15 s, keeping the message loop going, until bCnd holds.</summary>
-        public static void Assert(Func<bool> bCnd)
+        public static void vWaitUntil(Func<bool> bCnd)
         {
             var sw = Stopwatch.StartNew();
             while (!bCnd())

@@ -24,7 +24,7 @@ namespace Robotics.Tests
             this.rbt = rbt;
             if (!Application.OpenForms.OfType<frmComPorSel>().Any())
             {
-                ((ToolStripMenuItem)fx.tsi("mnuStp", "tspMaiMnuOpt")).DropDownItems["tmiMaiOptCpt"].PerformClick();
+                fx.tmi("tspMaiMnuOpt", "tmiMaiOptCpt").PerformClick();
                 var cbx = (ComboBox)Application.OpenForms.OfType<frmComPorSel>().Single().Controls["cbxComPorSel"];
                 cbx.SelectedItem = "/dev/ttyS" + RobotStandIn.iPorNum;
             }
@@ -36,7 +36,7 @@ namespace Robotics.Tests
         private void vPressAndWaitFor(string sBtn, enuHmiBtnCol eCol)
         {
             tsb(sBtn).PerformClick();
-            RobotStandIn.Assert(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol);
+            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol);
         }
 
         [Fact]
@@ -120,7 +120,7 @@ namespace Robotics.Tests
                 rbt.vSend("awake");
                 rbt.vSend("number 4");
                 for (int i = 0; i < 3; i++) rbt.vSend("battery");
-                RobotStandIn.Assert(() => { lock (lstRx) return lstRx.Count >= 3; });
+                RobotStandIn.vWaitUntil(() => { lock (lstRx) return lstRx.Count >= 3; });
                 System.Threading.Thread.Sleep(300);
 
                 lock (lstRx)
