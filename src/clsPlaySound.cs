@@ -27,7 +27,7 @@ namespace nspEasyAsuro2p0
       {
          // The path is relative to the working directory, two levels up, so it only resolves when
          // started from the expected folder.
-         string sTmpFilNam = ".." + @"\..\Resources\sounds\debug\" + sFilNam + ".wav";
+         string sTmpFilNam = Path.Combine("..", "..", "Resources", "sounds", "debug", sFilNam + ".wav");
          if (!File.Exists(sTmpFilNam))
          {
             // A missing file only shows a message; PlaySound is still called, and without
@@ -40,7 +40,7 @@ namespace nspEasyAsuro2p0
       public static void vSpeakerXPlayWavFileY(string sReqSpkPrs, string sReqWavFil)
       {
          // File name is speaker prefix, dot, sound name, for example "a" and "ok" give "a.ok.wav".
-         string sTmpFilNam = ".." + @"\..\Resources\sounds\system\" + sReqSpkPrs + "." + sReqWavFil + ".wav";
+         string sTmpFilNam = Path.Combine("..", "..", "Resources", "sounds", "system", sReqSpkPrs + "." + sReqWavFil + ".wav");
          if (!File.Exists(sTmpFilNam))
          {
             MessageBox.Show("Wav file '" + sTmpFilNam + "' not found");

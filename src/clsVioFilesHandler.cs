@@ -31,7 +31,7 @@ namespace nspEasyAsuro2p0
             string sHmiPth = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
             // Add standard repository path for saved VIO programs
-            _sVioFilFdrPth = sHmiPth + "\\" + cstProgrammer.sVioFilesFolderName;
+            _sVioFilFdrPth = Path.Combine(sHmiPth, cstProgrammer.sVioFilesFolderName);
 
             // Create VIO directory
             /* Determine whether the directory exists. */

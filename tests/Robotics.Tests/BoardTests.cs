@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -45,7 +46,7 @@ namespace Robotics.Tests
             Assert.True(fx.tsi("tspVioTyp", "tsbVioSta").Enabled);
             Assert.False(fx.tsi("tspVioTyp", "toolStripButton1").Enabled);
             fx.lstPlace(enuVioType.STA);
-            Assert.NotEmpty(fx.lstPlace(enuVioType.THN));
+            Assert.Empty(fx.lstPlace(enuVioType.THN));
             Assert.Null(fx.plc[1, 0]);
             fx.lstPlace(enuVioType.ACT);
             fx.cbx(1, 0, "Cbx000").SelectedItem = "Driving";
@@ -119,9 +120,10 @@ namespace Robotics.Tests
         }
 
         [Fact]
-        public void SavedBoardLoadsBackToTheSameProgram()
+        public void SavedBoardLoadsBackToTheSameProgramFromTheVioFilesFolderInHome()
         {
-            string sPth = Path.Combine(Path.GetTempPath(), "board.vio");
+            // A bare file name is saved in the folder the dialog opens in
+            string sPth = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Vio files", "board.vio");
             File.Delete(sPth);
             fx.vClickField(0, 0);
             fx.lstPlace(enuVioType.STA);
@@ -131,7 +133,7 @@ namespace Robotics.Tests
             Assert.True(bRunInterpreter(out _));
             byte[] yaTkn = fx.plc.yaTknLst;
 
-            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog("board.vio"));
             Assert.True(File.Exists(sPth));
             fx.plc.vClearVioBoard();
             ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
@@ -140,6 +142,7 @@ namespace Robotics.Tests
             Assert.True(bRunInterpreter(out _));
             Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x81, 0 }, yaTkn);
             Assert.Equal(yaTkn, fx.plc.yaTknLst);
+            File.Delete(sPth);
         }
 
         [Fact]

@@ -14,7 +14,8 @@ namespace Robotics.Tests
 {
     /// <summary>
     /// Starts the program as Program.Main does (frmAppSta: splash, robot controller, main window),
-    /// with the debug switch file present, and closes the main window when the tests are done.
+    /// in src/bin/Debug as the start command does, with the debug switch file present, and closes
+    /// the main window when the tests are done.
     /// </summary>
     public class ProgramFixture : IDisposable
     {
@@ -22,8 +23,19 @@ namespace Robotics.Tests
         public readonly frmAppSta frmSta;
         public readonly frmF01SysCtl frmMai;
 
+        /// <summary>The top folder of the project.</summary>
+        public static readonly string sTopDir = sFindTopDir();
+
+        private static string sFindTopDir()
+        {
+            string sDir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(sDir, "stubs", "robot.py"))) sDir = Path.GetDirectoryName(sDir);
+            return sDir;
+        }
+
         public ProgramFixture()
         {
+            Environment.CurrentDirectory = Path.Combine(sTopDir, "src", "bin", "Debug");
             File.WriteAllText(sDbgFil, "");
             frmSta = new frmAppSta();
             frmMai = Application.OpenForms.OfType<frmF01SysCtl>().Single();

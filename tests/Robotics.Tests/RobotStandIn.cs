@@ -20,9 +20,7 @@ namespace Robotics.Tests
 
         public RobotStandIn()
         {
-            string sDir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(sDir, "stubs", "robot.py"))) sDir = Path.GetDirectoryName(sDir);
-            var psi = new ProcessStartInfo("python3", "-u \"" + Path.Combine(sDir, "stubs", "robot.py") + "\" " + iPorNum)
+            var psi = new ProcessStartInfo("python3", "-u \"" + Path.Combine(ProgramFixture.sTopDir, "stubs", "robot.py") + "\" " + iPorNum)
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Environment.CurrentDirectory
             };

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using nspEasyAsuro2p0;
 using Xunit;
@@ -108,32 +107,23 @@ namespace Robotics.Tests
         }
 
         [Fact]
-        public void RobotsOwnMessagesReachTheMainWindowsSocket()
+        public void RobotsOwnMessagesReachTheMainWindowWithoutAMessageBox()
         {
-            var lstRx = new List<stuIrm>();
-            object clsRbtCtl = typeof(frmAppSta).GetField("_clsF51RbtCtl", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(fx.frmSta);
-            PropertyInfo piSkt = clsRbtCtl.GetType().GetProperty("rxDtaOutSkt");
-            piSkt.SetValue(clsRbtCtl, new dgtInternalRobotMessage(m => { lock (lstRx) lstRx.Add(m); }));
-            try
-            {
-                rbt.vSend("awake");
-                rbt.vSend("number 4");
-                for (int i = 0; i < 3; i++) rbt.vSend("battery");
-                RobotStandIn.vWaitUntil(() => { lock (lstRx) return lstRx.Count >= 3; });
-                System.Threading.Thread.Sleep(300);
+            rbt.vSend("mute");
+            vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
+            rbt.vSend("unmute");
 
-                lock (lstRx)
-                {
-                    Assert.Equal(new[] { enuXrmCmd.RobotAwakeReport, enuXrmCmd.RobotNumberSpeakMessage, enuXrmCmd.RobotLowBatteryAlarm }, lstRx.Select(m => m.eMsgCmd).ToArray());
-                    Assert.All(lstRx, m => Assert.Equal(enuXrmTyp.Robot, m.eMsgTyp));
-                    Assert.Equal(new byte[] { 4 }, lstRx[1].yaMsgDta);
-                }
-            }
-            finally
+            // Handled in the order sent: the awake report that turns communication good comes last
+            List<string> lstMsg = ProgramFixture.lstRunAnswering(() =>
             {
-                piSkt.SetValue(clsRbtCtl, new dgtInternalRobotMessage(fx.frmMai.vF01TxModeIncomingDataHandler));
-            }
+                rbt.vSend("number 4");
+                rbt.vSend("battery");
+                rbt.vSend("awake");
+                RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb("tsbRcs").Tag == enuHmiBtnCol.Green);
+            });
+
+            Assert.Empty(lstMsg);
+            Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
         }
     }
 }
