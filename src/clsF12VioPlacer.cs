@@ -3563,6 +3563,8 @@ namespace nspEasyAsuro2p0
                     break;
                 case enuVioType.GTO:
                     cbx000 = cbxCreateCombobox000(vio.pnl);
+                    // Its own binding context, so each GTO keeps its own chosen label
+                    cbx000.BindingContext = new BindingContext();
                     iCnt = lstCbxTxt.Count;
                     if (iCnt == 0)
                     {

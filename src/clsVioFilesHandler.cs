@@ -170,13 +170,13 @@ namespace nspEasyAsuro2p0
                                     break;
                                 case enuVioType.GTO:
                                     // All items of the jump list are written under the same Cbx000
-                                    // name, followed by one more Cbx000 holding SelectedText.
+                                    // name, followed by one more Cbx000 holding the chosen label.
                                     // Order is the only thing that tells them apart.
                                     foreach(string s in ((ComboBox)oVio.pnl.Controls["Cbx000"]).Items)
                                     {
                                         saveXmlWriter.WriteElementString("Cbx000", s);
                                     }
-                                    saveXmlWriter.WriteElementString("Cbx000", ((ComboBox)oVio.pnl.Controls["Cbx000"]).SelectedText);
+                                    saveXmlWriter.WriteElementString("Cbx000", ((ComboBox)oVio.pnl.Controls["Cbx000"]).Text);
                                     break;
                                 case enuVioType.DLY:
                                     saveXmlWriter.WriteElementString("Cbx000", oVio.pnl.Controls["Cbx000"].Text);

@@ -64,12 +64,6 @@ namespace nspEasyAsuro2p0
             {
                 switch ((enuTokenTypes)myTokenDataListItem.yTknTyp)
                 {
-                    case enuTokenTypes.COM_TKN_ACT:
-                        //ignore these tokens
-                        break;
-                    case enuTokenTypes.COM_TKN_EJA:
-                        //ignore these tokens
-                        break;
                     default:
                         _ylTkn.Add(myTokenDataListItem.yTknTyp);
                         break;
@@ -100,8 +94,7 @@ namespace nspEasyAsuro2p0
             _lstInsDbg.Clear();
             int iTknAdr = 0;
             _lstInsDbg.Add("Adr Tkn  Var Typ Comment");
-            // The listing numbers every token item, including ones skipped from the byte list, so
-            // its addresses can differ from byte positions.
+            // The listing numbers every token item, as the byte list holds them.
             foreach (stuTokenDataListItem dataListItem in _lstTknDta)
             {
                 _lstInsDbg.Add(iTknAdr.ToString("X2") + ": " + dataListItem.yTknTyp.ToString("X2") + ", " + dataListItem.yTknVar.ToString("X2") + "= " + dataListItem.yTknTyp.ToString("X2") + ", " + dataListItem.sTknTyp);
@@ -352,15 +345,15 @@ namespace nspEasyAsuro2p0
                         // Both paths skip the block directly after the sensor and go on from that
                         // block's first successor.
                         clsF11VioObject myVioObjectH = vioPgmArr[((Point)curVio.pntNxtVio0).X, ((Point)curVio.pntNxtVio0).Y];
-                        ySwiTknAdr = yHandleSingleVioFlowBranch((Point)myVioObjectH.pntNxtVio0, vioPgmArr);
+                        ySwiTknAdr = Math.Max(ySwiTknAdr, yHandleSingleVioFlowBranch((Point)myVioObjectH.pntNxtVio0, vioPgmArr));
                         clsF11VioObject myVioObjectI = vioPgmArr[((Point)curVio.pntNxtVio1).X, ((Point)curVio.pntNxtVio1).Y];
                         // The else path starts right after all tokens from the first path, so this
                         // is read only after the first recursion has finished.
                         myIfJumpDataListItem.yLblAdr = (byte)_lstTknDta.Count;
                         _lstJmpDta.Add(myIfJumpDataListItem);
-                        // The returned swi address from the second path replaces the one from the
-                        // first path.
-                        ySwiTknAdr = yHandleSingleVioFlowBranch((Point)myVioObjectI.pntNxtVio0, vioPgmArr);
+                        // The highest swi address found is kept, since the last swi has the highest
+                        // index.
+                        ySwiTknAdr = Math.Max(ySwiTknAdr, yHandleSingleVioFlowBranch((Point)myVioObjectI.pntNxtVio0, vioPgmArr));
                         bVioFlwEnd = true;
                         break;
                     case enuVioType.DLY:

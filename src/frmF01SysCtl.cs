@@ -2253,8 +2253,7 @@ namespace nspEasyAsuro2p0
 
       private void btnSavVioTooFil_Click(object sender, EventArgs e)
       {
-         // This button loads from file, the same as the Load menu item.
-         tmiMaiFilLoa_Click(null, null);
+         tmiMaiFilSav_Click(null, null);
       }
 
       private void btnLoaVioFrmFile_Click(object sender, EventArgs e)

@@ -68,10 +68,10 @@ namespace Robotics.Tests
         }
 
         [Fact]
-        public void SensorElseAndGotoJumpAddressesArePatched()
+        public void TwoGotosJumpToTheirOwnLabelsPastSensorAndElse()
         {
             fx.vClickField(0, 0);
-            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.STO })
+            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.LBL, enuVioType.GTO })
             {
                 fx.lstPlace(eVioTyp);
             }
@@ -79,14 +79,40 @@ namespace Robotics.Tests
             fx.vClickField(3, 0);
             fx.lstPlace(enuVioType.ELS);
             fx.lstPlace(enuVioType.GTO);
+            fx.vNameLabel(1, 0, "a");
+            fx.vNameLabel(5, 0, "b");
+            fx.cbx(6, 0, "Cbx000").SelectedItem = "a";
+            fx.cbx(3, 2, "Cbx000").SelectedItem = "b";
 
             Assert.True(bRunInterpreter(out _));
-            // STA, sensor Line/Equal 100, else address 5, STO, GTO to the label's address 1, no switch
-            Assert.Equal(new byte[] { 0x80, 0x20, 100, 5, 0x81, 0x86, 1, 0 }, fx.plc.yaTknLst);
+            // STA, sensor Line/Equal 100, else address 6, GTO to label a's address 1, GTO to b's 4, no switch
+            Assert.Equal(new byte[] { 0x80, 0x20, 100, 6, 0x86, 1, 0x86, 4, 0 }, fx.plc.yaTknLst);
         }
 
         [Fact]
-        public void SpeedAndDeltaSpeedAreConverted()
+        public void SwitchRoutineWithASensorKeepsItsAddress()
+        {
+            fx.vClickField(0, 0);
+            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.ACT, enuVioType.STO })
+            {
+                fx.lstPlace(eVioTyp);
+            }
+            fx.vClickField(0, 2);
+            foreach (enuVioType eVioTyp in new[] { enuVioType.SWI, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.RTI })
+            {
+                fx.lstPlace(eVioTyp);
+            }
+            fx.vClickField(2, 2);
+            fx.lstPlace(enuVioType.ELS);
+            fx.lstPlace(enuVioType.RTI);
+
+            Assert.True(bRunInterpreter(out _));
+            // The start chain, then SWI at index 4 with its sensor; the last byte is the SWI's index
+            Assert.Equal(new byte[] { 0x80, 0x4A, 10, 0x81, 0x8D, 0x20, 100, 9, 0x8E, 0x8E, 4 }, fx.plc.yaTknLst);
+        }
+
+        [Fact]
+        public void SpeedDeltaSpeedAndDelayValuesAreConverted()
         {
             fx.vClickField(0, 0);
             fx.lstPlace(enuVioType.STA);
@@ -95,11 +121,14 @@ namespace Robotics.Tests
             fx.lstPlace(enuVioType.DSP);
             fx.cbx(2, 0, "Cbx000").SelectedItem = "+5";
             fx.cbx(2, 0, "Cbx001").SelectedItem = "-5";
+            fx.lstPlace(enuVioType.DLY);
+            fx.cbx(3, 0, "Cbx000").SelectedItem = "137";
             fx.lstPlace(enuVioType.STO);
 
             Assert.True(bRunInterpreter(out _));
-            // 10 cm/s is an odometer cycle of 1000 / (10 * 5) ms, 0 stays 0; a delta is negated
-            Assert.Equal(new byte[] { 0x80, 0x8B, 20, 0, 0x8C, 251, 5, 0x81, 0 }, fx.plc.yaTknLst);
+            // 10 cm/s is an odometer cycle of 1000 / (10 * 5) ms, 0 stays 0; a delta is negated;
+            // a delay keeps its value, also the one that equals a token (137)
+            Assert.Equal(new byte[] { 0x80, 0x8B, 20, 0, 0x8C, 251, 5, 0x88, 137, 0x81, 0 }, fx.plc.yaTknLst);
         }
 
         [Fact]
@@ -122,31 +151,40 @@ namespace Robotics.Tests
         [Fact]
         public void SavedBoardLoadsBackToTheSameProgramFromTheVioFilesFolderInHome()
         {
-            // A bare file name is saved in the folder the dialog opens in
             string sPth = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Vio files", "board.vio");
-            File.Delete(sPth);
             fx.vClickField(0, 0);
-            fx.lstPlace(enuVioType.STA);
-            fx.lstPlace(enuVioType.DLY);
-            fx.cbx(1, 0, "Cbx000").SelectedItem = "25";
-            fx.lstPlace(enuVioType.STO);
+            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.DLY, enuVioType.LBL, enuVioType.GTO })
+            {
+                fx.lstPlace(eVioTyp);
+            }
+            fx.cbx(2, 0, "Cbx000").SelectedItem = "25";
+            fx.vNameLabel(1, 0, "a");
+            fx.vNameLabel(3, 0, "b");
+            fx.cbx(4, 0, "Cbx000").SelectedItem = "b";
             Assert.True(bRunInterpreter(out _));
             byte[] yaTkn = fx.plc.yaTknLst;
 
-            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog("board.vio"));
-            Assert.True(File.Exists(sPth));
-            fx.plc.vClearVioBoard();
-            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            // The second round saves the loaded board, whose Goto is a drop-down list
+            for (int i = 0; i < 2; i++)
+            {
+                // A bare file name is saved in the folder the dialog opens in
+                File.Delete(sPth);
+                ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilSav").PerformClick(), ProgramFixture.answerFileDialog("board.vio"));
+                Assert.True(File.Exists(sPth));
+                fx.plc.vClearVioBoard();
+                ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilLoa").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            }
 
-            Assert.Equal("25", fx.cbx(1, 0, "Cbx000").Text);
+            Assert.Equal("25", fx.cbx(2, 0, "Cbx000").Text);
+            Assert.Equal("b", fx.cbx(4, 0, "Cbx000").Text);
             Assert.True(bRunInterpreter(out _));
-            Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x81, 0 }, yaTkn);
+            Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x86, 3, 0 }, yaTkn);
             Assert.Equal(yaTkn, fx.plc.yaTknLst);
             File.Delete(sPth);
         }
 
         [Fact]
-        public void DebugPanelListsTheTokenProgram()
+        public void DebugPanelListsTheTokenProgramAndSavesTheBoard()
         {
             fx.vPlaceStartDrivingForwardStop();
             Assert.True(fx.ctl<Panel>("panel1").Visible);
@@ -156,6 +194,11 @@ namespace Robotics.Tests
             string[] saLst = fx.ctl<ListBox>("lbxVioLst").Items.Cast<string>().ToArray();
             Assert.Equal("00: 80, FF= 80, Start", saLst[1]);
             Assert.Equal("01: 42, FF= 42, Do: Driving,Forward", saLst[2]);
+
+            string sPth = Path.Combine(Path.GetTempPath(), "debug.vio");
+            File.Delete(sPth);
+            ProgramFixture.lstRunAnswering(() => fx.ctl<Button>("btnSavVioTooFil").PerformClick(), ProgramFixture.answerFileDialog(sPth));
+            Assert.Contains("<VioType>STO</VioType>", File.ReadAllText(sPth));
         }
     }
 }

@@ -78,8 +78,16 @@ namespace Robotics.Tests
             Cursor.Position = pnlBrd.PointToScreen(new Point(x * pnlBrd.Width / 12 + 5, y * pnlBrd.Height / 10 + 5));
         }
 
-        private static void vRaise(Control c, string sEvt, MouseEventArgs mea) =>
-            typeof(Control).GetMethod(sEvt, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { mea });
+        private static void vRaise(Control c, string sEvt, EventArgs ea) =>
+            typeof(Control).GetMethod(sEvt, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { ea });
+
+        /// <summary>A user types the name into the label block on field (x, y) and leaves it.</summary>
+        public void vNameLabel(int x, int y, string sNam)
+        {
+            ComboBox cbxLbl = cbx(x, y, "Cbx000");
+            cbxLbl.Text = sNam;
+            vRaise(cbxLbl, "OnLeave", EventArgs.Empty);
+        }
 
         /// <summary>
         /// A user's click on board field (x, y): the mouse is moved there and pressed and released
@@ -113,20 +121,26 @@ namespace Robotics.Tests
 
         /// <summary>
         /// Runs the action while a WinForms timer answers every modal form it opens (message boxes,
-        /// file dialogs) with answer, or closes it; returns the texts of the forms it met.
+        /// file dialogs) once with answer, or closes it; returns the texts of the forms it met.
         /// </summary>
         public static List<string> lstRunAnswering(Action act, Action<Form> answer = null)
         {
             var lstTxt = new List<string>();
+            var lstMet = new List<Form>();
             var frmsBefore = Application.OpenForms.Cast<Form>().ToList();
             var tmr = new Timer { Interval = 100 };
             tmr.Tick += (s, e) =>
             {
                 foreach (Form frm in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !frmsBefore.Contains(f)).ToList())
                 {
+                    // A form still open after its answer is closed
+                    if (lstMet.Contains(frm)) { frm.Close(); continue; }
+                    lstMet.Add(frm);
                     FieldInfo fiTxt = frm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     lstTxt.Add(fiTxt != null ? (string)fiTxt.GetValue(frm) : frm.Text);
-                    if (answer != null) answer(frm); else frm.Close();
+                    // Answered after the tick: Mono fires no tick while one runs, so a form the
+                    // answer opens would otherwise wait for ever
+                    if (answer != null) frm.BeginInvoke(new Action(() => answer(frm))); else frm.Close();
                 }
             };
             tmr.Start();
@@ -134,10 +148,12 @@ namespace Robotics.Tests
             return lstTxt;
         }
 
-        /// <summary>Answers a save or open file dialog with the file path sPth.</summary>
+        /// <summary>Answers a save or open file dialog with the file path sPth; closes any other form.</summary>
         public static Action<Form> answerFileDialog(string sPth) => frm =>
         {
-            frm.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = sPth;
+            ComboBox cbxNam = frm.Controls.OfType<ComboBox>().SingleOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+            if (cbxNam == null) { frm.Close(); return; }
+            cbxNam.Text = sPth;
             frm.Controls.OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
         };
     }
