@@ -71,14 +71,10 @@ namespace Robotics.Tests
         public void TwoGotosJumpToTheirOwnLabelsPastSensorAndElse()
         {
             fx.vClickField(0, 0);
-            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.LBL, enuVioType.GTO })
-            {
-                fx.lstPlace(eVioTyp);
-            }
+            fx.vPlace(enuVioType.STA, enuVioType.LBL, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.LBL, enuVioType.GTO);
             // Clicking the sensor puts the marker on its free Else side
             fx.vClickField(3, 0);
-            fx.lstPlace(enuVioType.ELS);
-            fx.lstPlace(enuVioType.GTO);
+            fx.vPlace(enuVioType.ELS, enuVioType.GTO);
             fx.vNameLabel(1, 0, "a");
             fx.vNameLabel(5, 0, "b");
             fx.cbx(6, 0, "Cbx000").SelectedItem = "a";
@@ -93,18 +89,11 @@ namespace Robotics.Tests
         public void SwitchRoutineWithASensorKeepsItsAddress()
         {
             fx.vClickField(0, 0);
-            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.ACT, enuVioType.STO })
-            {
-                fx.lstPlace(eVioTyp);
-            }
+            fx.vPlace(enuVioType.STA, enuVioType.ACT, enuVioType.STO);
             fx.vClickField(0, 2);
-            foreach (enuVioType eVioTyp in new[] { enuVioType.SWI, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.RTI })
-            {
-                fx.lstPlace(eVioTyp);
-            }
+            fx.vPlace(enuVioType.SWI, enuVioType.IFF, enuVioType.SNS, enuVioType.THN, enuVioType.RTI);
             fx.vClickField(2, 2);
-            fx.lstPlace(enuVioType.ELS);
-            fx.lstPlace(enuVioType.RTI);
+            fx.vPlace(enuVioType.ELS, enuVioType.RTI);
 
             Assert.True(bRunInterpreter(out _));
             // The start chain, then SWI at index 4 with its sensor; the last byte is the SWI's index
@@ -115,8 +104,7 @@ namespace Robotics.Tests
         public void SpeedDeltaSpeedAndDelayValuesAreConverted()
         {
             fx.vClickField(0, 0);
-            fx.lstPlace(enuVioType.STA);
-            fx.lstPlace(enuVioType.SPD);
+            fx.vPlace(enuVioType.STA, enuVioType.SPD);
             fx.cbx(1, 0, "Cbx001").SelectedItem = "0";
             fx.lstPlace(enuVioType.DSP);
             fx.cbx(2, 0, "Cbx000").SelectedItem = "+5";
@@ -135,15 +123,13 @@ namespace Robotics.Tests
         public void OpenChainEndsAndAMissingStartAreRefused()
         {
             fx.vClickField(0, 0);
-            fx.lstPlace(enuVioType.STA);
-            fx.lstPlace(enuVioType.ACT);
+            fx.vPlace(enuVioType.STA, enuVioType.ACT);
             Assert.False(bRunInterpreter(out List<string> lstMsg));
             Assert.Equal(new[] { "No next connection to selected Vio found." }, lstMsg);
 
             fx.plc.vClearVioBoard();
             fx.vClickField(0, 0);
-            fx.lstPlace(enuVioType.LBL);
-            fx.lstPlace(enuVioType.STO);
+            fx.vPlace(enuVioType.LBL, enuVioType.STO);
             Assert.False(bRunInterpreter(out lstMsg));
             Assert.Equal(new[] { "No start Vio object found" }, lstMsg);
         }
@@ -153,10 +139,7 @@ namespace Robotics.Tests
         {
             string sPth = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Vio files", "board.vio");
             fx.vClickField(0, 0);
-            foreach (enuVioType eVioTyp in new[] { enuVioType.STA, enuVioType.LBL, enuVioType.DLY, enuVioType.LBL, enuVioType.GTO })
-            {
-                fx.lstPlace(eVioTyp);
-            }
+            fx.vPlace(enuVioType.STA, enuVioType.LBL, enuVioType.DLY, enuVioType.LBL, enuVioType.GTO);
             fx.cbx(2, 0, "Cbx000").SelectedItem = "25";
             fx.vNameLabel(1, 0, "a");
             fx.vNameLabel(3, 0, "b");

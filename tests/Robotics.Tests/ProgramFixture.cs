@@ -69,6 +69,12 @@ namespace Robotics.Tests
             lstPlace(enuVioType.STO);
         }
 
+        /// <summary>Presses the block buttons one after another, each with the marker where it is.</summary>
+        public void vPlace(params enuVioType[] eaVioTyp)
+        {
+            foreach (enuVioType eVioTyp in eaVioTyp) lstPlace(eVioTyp);
+        }
+
         /// <summary>Presses a block button with the marker where it is; returns the messages shown.</summary>
         public List<string> lstPlace(enuVioType eVioTyp) => lstRunAnswering(() => plc.vHandleVioPlacementOnMarkerVioFieldLocation(eVioTyp, new List<string>()));
 
