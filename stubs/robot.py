@@ -99,8 +99,7 @@ class Robot:
         try:
             while True:
                 ready, _, _ = select.select([self.master, sys.stdin], [], [])
-                if self.master in ready:
-                    self.received(os.read(self.master, 256))
+                # Commands first: a mute typed before a package arrives applies to that package
                 if sys.stdin in ready:
                     data = os.read(sys.stdin.fileno(), 1024)
                     if not data:
@@ -110,6 +109,8 @@ class Robot:
                         line, _, self.typed = self.typed.partition(b'\n')
                         if not self.command(line.decode()):
                             return
+                if self.master in ready:
+                    self.received(os.read(self.master, 256))
         finally:
             for link in self.links:
                 os.remove(link)
