@@ -3576,7 +3576,11 @@ namespace nspEasyAsuro2p0
 
                     for (iAsrCnt = 0; iAsrCnt < iLblCnt; iAsrCnt++)
                     {
-                        _lstLblNam.Add(lstCbxTxt[iAsrCnt]);
+                        // Every loaded GTO holds all label names; each name goes in the list once
+                        if (!_lstLblNam.Contains(lstCbxTxt[iAsrCnt]))
+                        {
+                            _lstLblNam.Add(lstCbxTxt[iAsrCnt]);
+                        }
                     }
 
                     cbx000.DropDownStyle = ComboBoxStyle.DropDownList;

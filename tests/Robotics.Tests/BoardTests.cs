@@ -144,6 +144,11 @@ namespace Robotics.Tests
             fx.vNameLabel(1, 0, "a");
             fx.vNameLabel(3, 0, "b");
             fx.cbx(4, 0, "Cbx000").SelectedItem = "b";
+            // A second Goto, so two saved Gotos each hold every label name
+            fx.vClickField(0, 2);
+            fx.vPlace(enuVioType.LBL, enuVioType.GTO);
+            fx.vNameLabel(0, 2, "c");
+            fx.cbx(1, 2, "Cbx000").SelectedItem = "a";
             Assert.True(bRunInterpreter(out _));
             byte[] yaTkn = fx.plc.yaTknLst;
 
@@ -160,6 +165,8 @@ namespace Robotics.Tests
 
             Assert.Equal("25", fx.cbx(2, 0, "Cbx000").Text);
             Assert.Equal("b", fx.cbx(4, 0, "Cbx000").Text);
+            Assert.Equal("a", fx.cbx(1, 2, "Cbx000").Text);
+            Assert.Equal(new[] { "a", "b", "c" }, fx.cbx(4, 0, "Cbx000").Items.Cast<string>());
             Assert.True(bRunInterpreter(out _));
             Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x86, 3, 0 }, yaTkn);
             Assert.Equal(yaTkn, fx.plc.yaTknLst);
