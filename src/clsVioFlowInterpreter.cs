@@ -62,12 +62,7 @@ namespace nspEasyAsuro2p0
             _ylTkn.Clear();
             foreach (stuTokenDataListItem myTokenDataListItem in _lstTknDta)
             {
-                switch ((enuTokenTypes)myTokenDataListItem.yTknTyp)
-                {
-                    default:
-                        _ylTkn.Add(myTokenDataListItem.yTknTyp);
-                        break;
-                }
+                _ylTkn.Add(myTokenDataListItem.yTknTyp);
             }
             // The byte after the program always holds the index of the last swi token, or 0 when
             // the chart has no swi block.
