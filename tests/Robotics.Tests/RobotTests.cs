@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using nspEasyAsuro2p0;
 using Xunit;
@@ -32,10 +33,15 @@ namespace Robotics.Tests
 
         private ToolStripItem tsb(string sNam) => fx.tsi(sNam == "tsbRcs" ? "tspRbtCom" : "tspVioCmd", sNam);
 
+        /// <summary>
+        /// Presses the button and waits for its colour and for the controller thread to be back in
+        /// Idle: it sets the colour before Idle, and a press in between would be overwritten.
+        /// </summary>
         private void vPressAndWaitFor(string sBtn, enuHmiBtnCol eCol)
         {
             tsb(sBtn).PerformClick();
-            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol);
+            FieldInfo fiSte = typeof(frmF01SysCtl).GetField("_eSysCtlSte", BindingFlags.NonPublic | BindingFlags.Instance);
+            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol && (enuSysCtlSte)fiSte.GetValue(fx.frmMai) == enuSysCtlSte.Idle);
         }
 
         [Fact]
@@ -112,6 +118,10 @@ namespace Robotics.Tests
             rbt.vSend("mute");
             vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
             rbt.vSend("unmute");
+            // The awake report shows a new arrow on the robot controller's thread after the colour,
+            // and the next test's press shows one too: the test ends when that arrow is disposed
+            FieldInfo fiArr = typeof(frmF01SysCtl).GetField("_frmComArr", BindingFlags.NonPublic | BindingFlags.Instance);
+            object oArr = fiArr.GetValue(fx.frmMai);
 
             // Handled in the order sent: the awake report that turns communication good comes last
             List<string> lstMsg = ProgramFixture.lstRunAnswering(() =>
@@ -119,7 +129,8 @@ namespace Robotics.Tests
                 rbt.vSend("number 4");
                 rbt.vSend("battery");
                 rbt.vSend("awake");
-                RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb("tsbRcs").Tag == enuHmiBtnCol.Green);
+                RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb("tsbRcs").Tag == enuHmiBtnCol.Green
+                    && fiArr.GetValue(fx.frmMai) is Form frmArr && frmArr != oArr && frmArr.IsDisposed);
             });
 
             Assert.Empty(lstMsg);
