@@ -72,7 +72,9 @@ namespace nspEasyAsuro2p0
             _thrComCtl = new System.Threading.Thread(vCommunicatorControllerThread);
             _thrComCtl.Name = "_thrComCtl";
             // A foreground thread, so the process keeps running until the exit flag is set, for
-            // example through vDestructorChain.
+            // example through vDestructorChain. Cleared before the start, so an exit request made
+            // before the thread runs still ends it.
+            _bThrComCtlExi = false;
             _thrComCtl.Start();
 
 
@@ -452,9 +454,6 @@ namespace nspEasyAsuro2p0
         /// </summary>
         private void vCommunicatorControllerThread()
         {
-            // Cleared at the start of the thread, so an exit request made before the thread runs
-            // is overwritten.
-            _bThrComCtlExi = false;
             while (!(_bThrComCtlExi))
             {
                 vCommunicatorStateMachine();
@@ -485,10 +484,9 @@ namespace nspEasyAsuro2p0
                         // send itself.
                         _tmrF61SysTmsTmr.Enabled = true;
                         _bF61SgnRxModTxMsgAckRcvTmoInt = false;
-                        vF61TxModeOutgoingDataHandler(_utsTxModRxIrm);
-                        // Cleared after sending, so only a time-in that arrives once this state
-                        // has finished counts.
+                        // Cleared before sending, so a time-in that arrives during the send counts.
                         _bF61SgnRxModTxMsgAckRcvTmiExt = false;
+                        vF61TxModeOutgoingDataHandler(_utsTxModRxIrm);
                         _eComObjSte = enuComObjStmSte.WaitForRobotMessageResponse;
                     }
                     break;

@@ -75,6 +75,8 @@ using System.Timers;
 
 			_eNwrCtlSte = enuNwrObjSte.Idle;
 
+			// Cleared before the start, so an exit request made before the thread runs still ends it.
+			_bThrComCtlExi = false;
 			_thrNwrCtl.Start();
 		}
 
@@ -183,6 +185,12 @@ using System.Timers;
 	    /// <param name="utsIrm">Received incoming message.</param>
 	    public void vF71HandleRxModeIncomingIrmMessages(stuIrm utsIrm)
         {
+            // The reply is stored before its signal is raised, so the controller never checks an
+            // older reply.
+            _utsRxModRxIrm = utsIrm;
+
+            _utsLstRxIrm = utsIrm;
+
             // Raising the reply signal before stopping the timeout lets a timeout tick that is
             // already running see the reply and skip setting timeout.
             _bSgnSysRegMsgRcvTmi = true;
@@ -191,9 +199,6 @@ using System.Timers;
             Application.DoEvents();
 
             _bSgnSysRegMsgRcvTmo = false;
-            _utsRxModRxIrm = utsIrm;
-
-            _utsLstRxIrm = utsIrm;
         }
 
 	    /// <summary>
@@ -203,14 +208,13 @@ using System.Timers;
 	    public void vF71HandleTxModeIncomingIrmMessages(stuIrm utsIrm)
 	    {
 	        _utsTxModRxIrm = utsIrm;
-	        _utsTxModTxIrm = utsIrm;
 	        switch (utsIrm.eMsgTyp)
 	        {
 				case enuXrmTyp.Network:
 	            switch (utsIrm.eMsgCmd)
 	            {
                     // An alive request only sets a signal; the Idle state builds a fresh alive
-                    // message, so the addresses set here are overwritten.
+                    // message, so the addresses set here, on the send slot, are overwritten.
                     case enuXrmCmd.NetworkAliveRequest:
                         // set remote networker address and send...
                         _utsTxModTxIrm.yTgmSdr = _yComNwa;
@@ -221,6 +225,9 @@ using System.Timers;
 				break;
 
                 case enuXrmTyp.Program: 
+                    // Only a program message takes the send slot, so a message that comes after it
+                    // cannot replace it before it is sent.
+                    _utsTxModTxIrm = utsIrm;
                     _utsTxModTxIrm.yTgmSdr = _yComNwa;
                     _utsTxModTxIrm.yTgmAds = _yRbtNwa;
                     // Program messages are sent by the controller thread when it next polls Idle,
@@ -300,7 +307,6 @@ using System.Timers;
 		//--3 *** FINITE Machine...
 		private void vNetworkerControllerThread()
 		{
-			_bThrComCtlExi = false;
 			// The loop polls the state machine every ten milliseconds until the exit flag is set.
 			while (!_bThrComCtlExi)
 			{
@@ -405,7 +411,7 @@ using System.Timers;
 					// address it was sent from.
 					if(_utsLstRxIrm.yTgmSdr != _utsLstTxIrm.yTgmAds)
 					{
-						MessageBox.Show("Debug: " + "Wrong Rx-message sender. Expected: " + _utsLstTxIrm.yTgmAds.ToString() + 
+						clsSpeakText.vSpeakText("Net3, Debug: " + "Wrong Rx-message sender. Expected: " + _utsLstTxIrm.yTgmAds.ToString() + 
 							" Received: " + _utsLstRxIrm.yTgmSdr.ToString());
 				
 						_eNwrCtlSte = enuNwrObjSte.Idle;
@@ -422,6 +428,8 @@ using System.Timers;
 					switch (_utsRxModRxIrm.eMsgTyp)
 					{
 						case enuXrmTyp.Acknowledge:							
+							// An answer makes the communication good, so its loss is signalled later.
+							_eRbtComSte = enuRbtComSte.Good;
 							vRxModeSendIrm(enuXrmTyp.Network,enuXrmCmd.NetworkExternalMessageTimeinn);
 							break;
 
@@ -510,6 +518,8 @@ using System.Timers;
 				// joined.
 				_bThrComCtlExi = true;
 			}
+			_tmrF71AlvTmtTmr.Stop();
+			_tmrF71RcvMsgTmo.Stop();
 		}
 
 		#endregion

@@ -205,7 +205,8 @@ namespace nspEasyAsuro2p0
                         gucChkSum = 0;
                         gucChkSum += ucRcvChr;
                         // A package that stalls for more than 500 ms is dropped by the timeout
-                        // handler.
+                        // handler. Stopped first, so a timer still running restarts its 500 ms.
+                        _tmrF81RcvPkgTmo.Stop();
                         _tmrF81RcvPkgTmo.Start();
                         Application.DoEvents();
                         gucRcvPkg_RcvStm = ReceiverState.RCV_STE_WFR_PKG_NUM;
@@ -214,6 +215,7 @@ namespace nspEasyAsuro2p0
                     // "VL" is handled without framing or checksum.
                     if (ucRcvChr == 'V') // Battery low VLL
                     {
+                        _tmrF81RcvPkgTmo.Stop();
                         _tmrF81RcvPkgTmo.Start();
                         _utsRxIntRbtMsg.yTgmSdr = 255;
                         gucRcvPkg_RcvStm = ReceiverState.RCV_STE_WFR_PKG_VLL;

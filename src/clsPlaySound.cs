@@ -30,9 +30,10 @@ namespace nspEasyAsuro2p0
          string sTmpFilNam = Path.Combine("..", "..", "Resources", "sounds", "debug", sFilNam + ".wav");
          if (!File.Exists(sTmpFilNam))
          {
-            // A missing file only shows a message; PlaySound is still called, and without
-            // SND_ASYNC it blocks until the sound ends.
+            // A missing file only shows a message and plays nothing. Without SND_ASYNC a found
+            // file blocks until the sound ends.
             MessageBox.Show("Wav file '" + sTmpFilNam + "' not found");
+            return;
          }
          PlaySound(sTmpFilNam, 0, SND_FILENAME);
       }
@@ -44,6 +45,7 @@ namespace nspEasyAsuro2p0
          if (!File.Exists(sTmpFilNam))
          {
             MessageBox.Show("Wav file '" + sTmpFilNam + "' not found");
+            return;
          }
          PlaySound(sTmpFilNam, 0, SND_FILENAME);
       }

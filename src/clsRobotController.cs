@@ -61,6 +61,8 @@ namespace nspEasyAsuro2p0
             _com.rxDtaOutSkt = vF51RxModeIncomingDataHandler;
 
             _thrRbcCtl = new Thread(vRobotControllerControllerThread) { Name = "_thrRbcCtl" };
+            // Cleared before the start, so an exit request made before the thread runs still ends it.
+            _bThrRbcCtlExi = false;
             _thrRbcCtl.Start();
         }
         public dgtInternalRobotMessage rxDtaOutSkt
@@ -101,9 +103,6 @@ namespace nspEasyAsuro2p0
 
         public void vF51TxModeIncomingDataHandler(stuIrm utsIrm)
         {
-            // Kept so the state machine can resend the request later; download, run and warm reset
-            // send this stored copy, not a fresh message.
-            _utsTxModLstRcvMsg = utsIrm;
             vHandleTxModeIncomingIrmMessages(utsIrm);
         }
 
@@ -189,13 +188,17 @@ namespace nspEasyAsuro2p0
                 {
                     switch (utsIrm.eMsgCmd)
                     {
+                    // Kept so the state machine can send the program later; only the two requests
+                    // that carry it are stored, so a later message cannot replace it.
                     case enuXrmCmd.ProgramDownloadRequest:
+                        _utsTxModLstRcvMsg = utsIrm;
                         _bSgnRxModPgmDldReq = true;
                         break;
                     case enuXrmCmd.ProgramRunRequest:
                         _bSgnRxModPgmRunReq = true;
                         break;
                     case enuXrmCmd.ProgramDownloadAndRunRequest:
+                        _utsTxModLstRcvMsg = utsIrm;
                         _bSgnRxModPgmDlrReq = true;
                         break;
                     case enuXrmCmd.ProgramWarmResetRequest:
@@ -243,7 +246,6 @@ namespace nspEasyAsuro2p0
         /// </summary>
         private void vRobotControllerControllerThread()
         {
-            _bThrRbcCtlExi = false;
             while (!_bThrRbcCtlExi)
             {
                 vRobotControllerStateMachine();
@@ -264,6 +266,10 @@ namespace nspEasyAsuro2p0
             switch (_eRbcStmSte)
             {
             case enuRbcStmSte.Idle:
+                // Nothing is awaited in Idle, so an acknowledge or timeout that came now (for a
+                // message sent directly) is stale and must not end the next request's wait.
+                _bF51SgnRxModTxMsgAckRcvTmi = false;
+                _bF51SgnRxModTxMsgAckRcvTmo = false;
                 // Priority when several flags are set: download, run, download-and-run, warm
                 // reset, alive. Only one is taken per pass; the rest stay set and are served on
                 // later returns to Idle.
@@ -296,7 +302,10 @@ namespace nspEasyAsuro2p0
 
 
             case enuRbcStmSte.HandleRobotProgramDownloadRequest:
-                // Resends the form's request exactly as stored.
+                // Sends the stored program as a download, also after a download-and-run or alive
+                // request changed its type and command.
+                _utsTxModLstRcvMsg.eMsgTyp = enuXrmTyp.Program;
+                _utsTxModLstRcvMsg.eMsgCmd = enuXrmCmd.ProgramDownloadRequest;
                 vF51TxModeOutgoingDataHandler(_utsTxModLstRcvMsg);
                 _eRbcStmSte = enuRbcStmSte.WaitingForRobotProgramDownloadFinished;
                 break;
@@ -325,7 +334,8 @@ namespace nspEasyAsuro2p0
 
 
             case enuRbcStmSte.HandleRobotProgramRunRequest:
-                vF51TxModeOutgoingDataHandler(_utsTxModLstRcvMsg);
+                // Run and warm reset carry no data: they are sent as messages of their own.
+                vTxModeSendIrm(enuXrmTyp.Program, enuXrmCmd.ProgramRunRequest);
                 _eRbcStmSte = enuRbcStmSte.WaitingForRobotProgramRunFinished;
 
                 break;
@@ -406,7 +416,7 @@ namespace nspEasyAsuro2p0
                 break;
 
             case enuRbcStmSte.HandleRobotProgramWarmResetRequest:
-                vF51TxModeOutgoingDataHandler(_utsTxModLstRcvMsg);
+                vTxModeSendIrm(enuXrmTyp.Program, enuXrmCmd.ProgramWarmResetRequest);
                 _eRbcStmSte = enuRbcStmSte.WaitingForRobotProgramWarmResetAcknowled;
                 break;
 

@@ -84,8 +84,10 @@ namespace nspEasyAsuro2p0
             _oSerPor.DtrEnable = true;
             _oSerPor.RtsEnable = true;
 
-            // Each call adds another handler, so calling this again on the same object makes every
-            // received byte be delivered once per call.
+            // The handler of an earlier call is removed first, so a port chosen again gets one
+            // handler, not one per call.
+            _oSerPor.DataReceived -=
+                new SerialDataReceivedEventHandler(DataReceivedEventHandler);
             _oSerPor.DataReceived +=
                 new SerialDataReceivedEventHandler(DataReceivedEventHandler);
 
@@ -96,9 +98,10 @@ namespace nspEasyAsuro2p0
             }
             catch
             {
-                // The open failure is rethrown as a plain exception, and the original exception is
-                // not kept.
-                throw new Exception("F91 Comport opening error");
+                // The open failure is shown, as OpenDefaultCommunicationChannel does, and the port
+                // stays closed; thrown, it reached the port selection unhandled and ended the program.
+                MessageBox.Show("Unable to open Comport: " + _oSerPor.PortName +
+                    "\nProbably it is occupied by some other running Application...", "Comport error");
             }
         }
 
@@ -117,6 +120,9 @@ namespace nspEasyAsuro2p0
         // ***------------------------------------------DATA.....
         private void vWriteByteArrayDataToDefaultSerialPort(byte[] yaTxDta)
         {
+            // A port that is not open (none chosen yet, or its opening failed) sends nothing, so the
+            // request goes unanswered instead of ending the program on the networker's thread.
+            if (!_oSerPor.IsOpen) return;
             _oSerPor.Write(yaTxDta, 0, yaTxDta.Length);
         }
 

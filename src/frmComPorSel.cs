@@ -18,6 +18,9 @@ namespace nspEasyAsuro2p0
             // Sort before binding, because the combobox shows the array in its bound order.
             Array.Sort(_saAvlSerPor);
             this.cbxComPorSel.DataSource = _saAvlSerPor;
+            // Binding selects the first port; nothing is selected until the user picks one, so
+            // picking the first port raises the selection event too.
+            this.cbxComPorSel.SelectedIndex = -1;
 
         }
 

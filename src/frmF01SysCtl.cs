@@ -284,6 +284,13 @@ namespace nspEasyAsuro2p0
 
       public void vF01TxModeIncomingDataHandler(stuIrm utsIrm)
       {
+         // The robot's own messages come on the serial port's thread; they change the buttons and
+         // show the arrow, so they are handled on the UI thread.
+         if (utsIrm.eMsgTyp == enuXrmTyp.Robot && this.InvokeRequired)
+         {
+            this.BeginInvoke(new dgtInternalRobotMessage(vHandleTxModeIncomingIrmMessages), utsIrm);
+            return;
+         }
          vHandleTxModeIncomingIrmMessages(utsIrm);
       }
 
@@ -560,9 +567,9 @@ namespace nspEasyAsuro2p0
 
                   switch (enuRcvCmd)
                   {
-                     // Incoming acknowledgements only set a flag. The controller thread picks the
-                     // flag up on its next Idle tick, so screen updates are never made on the
-                     // receiving thread.
+                     // Incoming acknowledgements only set a flag. The controller picks the flag up
+                     // on its next Idle tick, on the UI thread, so screen updates are never made on
+                     // the receiving thread.
                      case enuXrmCmd.ProgramDownloadPassed:
                         _bSgnSysCtlStmPgmDwlAckRcv = true;
                         break;
@@ -1046,37 +1053,31 @@ namespace nspEasyAsuro2p0
 
       private void tsbDld_Click(object sender, EventArgs e)
       {
-         // Only one press is taken at a time. The button state is reset at once, because the press
-         // is handled synchronously here and not on the controller thread.
+         // Only one press is taken at a time. The controller takes it on its next Idle tick, so
+         // only the controller sets _eSysCtlSte and a press cannot overwrite a request or reply.
          if (_eHmiBtnSte != enuHmiBtnSte.NonPressed) return;
-         // The returned state is picked up by the controller thread on its next tick. That thread
-         // reads _eSysCtlSte without any lock.
-         _eSysCtlSte = eHandleHmiButtonPress(enuHmiBtnSte.DownloadPressed);
-         _eHmiBtnSte = enuHmiBtnSte.NonPressed;
+         _eHmiBtnSte = enuHmiBtnSte.DownloadPressed;
 
       }
 
       private void tsbDlr_Click(object sender, EventArgs e)
       {
          if (_eHmiBtnSte != enuHmiBtnSte.NonPressed) return;
-         _eSysCtlSte = eHandleHmiButtonPress(enuHmiBtnSte.DownloadAndRunPressed);
-         _eHmiBtnSte = enuHmiBtnSte.NonPressed;
+         _eHmiBtnSte = enuHmiBtnSte.DownloadAndRunPressed;
 
       }
 
       private void tsbRun_Click(object sender, EventArgs e)
       {
          if (_eHmiBtnSte != enuHmiBtnSte.NonPressed) return;
-         _eSysCtlSte = eHandleHmiButtonPress(enuHmiBtnSte.RunPressed);
-         _eHmiBtnSte = enuHmiBtnSte.NonPressed;
+         _eHmiBtnSte = enuHmiBtnSte.RunPressed;
 
       }
 
       private void tsbRst_Click(object sender, EventArgs e)
       {
          if (_eHmiBtnSte != enuHmiBtnSte.NonPressed) return;
-         _eSysCtlSte = eHandleHmiButtonPress(enuHmiBtnSte.ResetPressed);
-         _eHmiBtnSte = enuHmiBtnSte.NonPressed;
+         _eHmiBtnSte = enuHmiBtnSte.ResetPressed;
 
       }
 
@@ -1084,8 +1085,7 @@ namespace nspEasyAsuro2p0
       private void tsbNooCom_Click(object sender, EventArgs e)
       {
          if (_eHmiBtnSte != enuHmiBtnSte.NonPressed) return;
-         _eSysCtlSte = eHandleHmiButtonPress(enuHmiBtnSte.CommPressed);
-         _eHmiBtnSte = enuHmiBtnSte.NonPressed;
+         _eHmiBtnSte = enuHmiBtnSte.CommPressed;
 
       }
 
@@ -1106,7 +1106,9 @@ namespace nspEasyAsuro2p0
          while (_bThrSysCtlExi == false)
          {
 
-            vSystemController();
+            // Each pass runs on the UI thread, where the buttons, the arrow and the dialogs
+            // belong, and this thread waits for it, so two passes never overlap.
+            this.Invoke(new MethodInvoker(vSystemController));
             // The 100 ms pause sets the polling rate: an acknowledge flag set by an incoming
             // message is picked up on the next Idle tick, at most about 100 ms later.
             Thread.Sleep(100);
@@ -1893,9 +1895,9 @@ namespace nspEasyAsuro2p0
          stuIrm utsInternalRxModeMessageOut;
          utsInternalRxModeMessageOut = new stuIrm();
 
-         // Runs every 100 ms on the controller thread. Each request state sends exactly one
-         // message and falls back to Idle, so a request never repeats on later ticks; replies
-         // arrive later through the nullable acknowledge flags.
+         // Runs every 100 ms, on the UI thread for the controller thread. Each request state
+         // sends exactly one message and falls back to Idle, so a request never repeats on later
+         // ticks; replies arrive later through the nullable acknowledge flags.
          switch (_eSysCtlSte)
          {
 

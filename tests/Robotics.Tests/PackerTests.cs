@@ -1,10 +1,13 @@
 using System.Collections.Generic;
+using System.IO.Ports;
 using System.Reflection;
 using nspEasyAsuro2p0;
 using Xunit;
 
 namespace Robotics.Tests
 {
+    // In the program's collection: its message box must come before the program is closed
+    [Collection("Program")]
     public class PackerTests
     {
         [Fact]
@@ -47,6 +50,18 @@ namespace Robotics.Tests
 
             vReceive(yaGood);
             Assert.Equal(enuXrmTyp.Acknowledge, Assert.Single(lstRx).eMsgTyp);
+        }
+
+        [Fact]
+        public void APortThatIsNotOpenSendsNothingAndOneThatCannotOpenIsReported()
+        {
+            var ser = new clsSerializer();
+            // Nothing chosen yet: a package goes nowhere
+            ser.vF91TxModeIncomingDataHandler(new byte[] { 2, 0, 3 });
+
+            List<string> lstMsg = ProgramFixture.lstRunAnswering(() => ser.vF91InitSerialPort(new stuComportSettings("COM0", 2400, 8, StopBits.One, Parity.None, Handshake.None)));
+            Assert.StartsWith("Unable to open Comport: COM0", Assert.Single(lstMsg));
+            ser.vF91TxModeIncomingDataHandler(new byte[] { 2, 0, 3 });
         }
     }
 }

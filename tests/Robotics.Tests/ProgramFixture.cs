@@ -45,7 +45,10 @@ namespace Robotics.Tests
 
         public void Dispose()
         {
+            // The controller thread's pass runs on this thread: it is pumped until the thread ends
+            var thrSysCtl = (System.Threading.Thread)typeof(frmF01SysCtl).GetField("_thrSysCtl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frmMai);
             frmMai.Close();
+            RobotStandIn.vWaitUntil(() => !thrSysCtl.IsAlive);
             File.Delete(sDbgFil);
         }
 

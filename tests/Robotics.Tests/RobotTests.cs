@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,15 +34,32 @@ namespace Robotics.Tests
 
         private ToolStripItem tsb(string sNam) => fx.tsi(sNam == "tsbRcs" ? "tspRbtCom" : "tspVioCmd", sNam);
 
+        private static object oFld(Type typ, string sNam, object obj) => typ.GetField(sNam, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+
+        private clsRobotController rbc => (clsRobotController)oFld(typeof(frmAppSta), "_clsF51RbtCtl", fx.frmSta);
+
+        private Form frmArr => (Form)oFld(typeof(frmF01SysCtl), "_frmComArr", fx.frmMai);
+
+        /// <summary>The controller has taken the press and is back in Idle.</summary>
+        private bool bIdle() => (enuHmiBtnSte)oFld(typeof(frmF01SysCtl), "_eHmiBtnSte", fx.frmMai) == enuHmiBtnSte.NonPressed
+            && (enuSysCtlSte)oFld(typeof(frmF01SysCtl), "_eSysCtlSte", fx.frmMai) == enuSysCtlSte.Idle;
+
         /// <summary>
-        /// Presses the button and waits for its colour and for the controller thread to be back in
-        /// Idle: it sets the colour before Idle, and a press in between would be overwritten.
+        /// Presses the button and waits for its colour and for the controller to have taken the
+        /// press and be back in Idle: it sets the colour before Idle.
         /// </summary>
         private void vPressAndWaitFor(string sBtn, enuHmiBtnCol eCol)
         {
             tsb(sBtn).PerformClick();
-            FieldInfo fiSte = typeof(frmF01SysCtl).GetField("_eSysCtlSte", BindingFlags.NonPublic | BindingFlags.Instance);
-            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol && (enuSysCtlSte)fiSte.GetValue(fx.frmMai) == enuSysCtlSte.Idle);
+            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb(sBtn).Tag == eCol && bIdle());
+        }
+
+        /// <summary>Presses the button and waits until the press is taken and 500 ms have passed.</summary>
+        private void vPressAndSettle(string sBtn)
+        {
+            tsb(sBtn).PerformClick();
+            var sw = Stopwatch.StartNew();
+            RobotStandIn.vWaitUntil(() => sw.ElapsedMilliseconds > 500 && bIdle());
         }
 
         [Fact]
@@ -50,6 +68,76 @@ namespace Robotics.Tests
             vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
             Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
             Assert.Contains("received Network NetworkAliveRequest data: ", rbt.lstOut());
+            // An answer makes the link good, so its loss can be signalled
+            Assert.Equal(enuRbtComSte.Good, ((clsCommunicator)oFld(typeof(clsRobotController), "_com", rbc)).eRbtComSte);
+            // The controller showed the answer's arrow on the UI thread
+            Assert.False(frmArr.InvokeRequired);
+        }
+
+        [Fact]
+        public void AnAnswerToAMessageSentPastTheControllerDoesNotPassTheNextRequest()
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            fx.vPlaceStartDrivingForwardStop();
+            int iRbtOut = rbt.lstOut().Count;
+            // The debug button's alive request is answered while the robot controller is idle
+            fx.ctl<Button>("btnDbgCbxTst001").PerformClick();
+            var sw = Stopwatch.StartNew();
+            RobotStandIn.vWaitUntil(() => rbt.lstOut().Skip(iRbtOut).Contains("received Network NetworkAliveRequest data: ") && sw.ElapsedMilliseconds > 300);
+            rbt.vSend("mute");
+
+            vPressAndWaitFor("tsbDld", enuHmiBtnCol.Red);
+        }
+
+        [Fact]
+        public void ARequestQueuedBeforeAnotherMessageIsSentItself()
+        {
+            vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
+            fx.vPlaceStartDrivingForwardStop();
+            Assert.True(fx.plc.bF12RunVioFlowInterpreter(true));
+            int iRbtOut = rbt.lstOut().Count;
+
+            // The main window's download, then its run request before the robot controller's next pass
+            rbc.vF51TxModeIncomingDataHandler(new stuIrm { eMsgTyp = enuXrmTyp.Program, eMsgCmd = enuXrmCmd.ProgramDownloadRequest, yaMsgDta = fx.plc.yaTknLst, yMsgLen = (byte)fx.plc.yaTknLst.Length });
+            rbc.vF51TxModeIncomingDataHandler(new stuIrm { eMsgTyp = enuXrmTyp.Program, eMsgCmd = enuXrmCmd.ProgramRunRequest });
+            RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb("tsbRun").Tag == enuHmiBtnCol.Green && bIdle());
+
+            Assert.Equal(new[] { "received Program ProgramDownloadRequest data: 80 42 0a 6b 6b 81 00", "received Program ProgramRunRequest data: " }, rbt.lstOut().Skip(iRbtOut));
+        }
+
+        [Fact]
+        public void ATimeInThatComesWhileTheRequestIsSentPassesIt()
+        {
+            var com = new clsCommunicator(1, 2);
+            // Its threads and the networker's are stopped, so this test runs its state machine
+            com.vDestructorChain();
+            ((System.Threading.Thread)oFld(typeof(clsCommunicator), "_thrComCtl", com)).Join();
+            ((System.Threading.Thread)oFld(typeof(clsNetworker), "_thrNwrCtl", oFld(typeof(clsCommunicator), "_nwr", com))).Join();
+            var lstOut = new List<stuIrm>();
+            com.rxDtaOutSkt = utsIrm => lstOut.Add(utsIrm);
+            com.vF61TxModeIncomingDataHandler(new stuIrm { eMsgTyp = enuXrmTyp.Program, eMsgCmd = enuXrmCmd.ProgramRunRequest });
+            com.vCommunicatorStateMachine();
+
+            // The send pumps the message loop, which brings in the networker's time-in
+            fx.frmMai.BeginInvoke(new Action(() => com.vF61HandleRxModeIncomingIrmMessages(new stuIrm { eMsgTyp = enuXrmTyp.Network, eMsgCmd = enuXrmCmd.NetworkExternalMessageTimeinn })));
+            com.vCommunicatorStateMachine();
+            com.vCommunicatorStateMachine();
+
+            Assert.Equal(enuXrmCmd.NetworkExternalMessageTimeinn, Assert.Single(lstOut).eMsgCmd);
+        }
+
+        [Fact]
+        public void PickingTheFirstPortReportsIt()
+        {
+            using (var frm = new frmComPorSel())
+            {
+                var lstPor = new List<string>();
+                frm.sktF01ComPorSel = sPor => lstPor.Add(sPor);
+                frm.Show();
+                var cbx = (ComboBox)frm.Controls["cbxComPorSel"];
+                cbx.SelectedIndex = 0;
+                Assert.Equal(new[] { (string)cbx.Items[0] }, lstPor);
+            }
         }
 
         [Fact]
@@ -97,16 +185,14 @@ namespace Robotics.Tests
             vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
             int iRbtOut = rbt.lstOut().Count;
             // A red button answers "no communication" and sends nothing
-            tsb("tsbDld").PerformClick();
-            System.Threading.Thread.Sleep(500);
+            vPressAndSettle("tsbDld");
             Assert.Equal(iRbtOut, rbt.lstOut().Count);
 
             rbt.vSend("unmute");
             vPressAndWaitFor("tsbRcs", enuHmiBtnCol.Green);
             fx.vClickField(2, 0, MouseButtons.Right);
             iRbtOut = rbt.lstOut().Count;
-            List<string> lstMsg = ProgramFixture.lstRunAnswering(() => tsb("tsbDld").PerformClick());
-            System.Threading.Thread.Sleep(500);
+            List<string> lstMsg = ProgramFixture.lstRunAnswering(() => vPressAndSettle("tsbDld"));
             Assert.Equal(new[] { "No next connection to selected Vio found." }, lstMsg);
             Assert.Equal(iRbtOut, rbt.lstOut().Count);
             Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
@@ -118,10 +204,9 @@ namespace Robotics.Tests
             rbt.vSend("mute");
             vPressAndWaitFor("tsbRst", enuHmiBtnCol.Red);
             rbt.vSend("unmute");
-            // The awake report shows a new arrow on the robot controller's thread after the colour,
-            // and the next test's press shows one too: the test ends when that arrow is disposed
-            FieldInfo fiArr = typeof(frmF01SysCtl).GetField("_frmComArr", BindingFlags.NonPublic | BindingFlags.Instance);
-            object oArr = fiArr.GetValue(fx.frmMai);
+            // The awake report shows a new arrow after the colour: the test ends when that arrow is
+            // disposed
+            Form oArr = frmArr;
 
             // Handled in the order sent: the awake report that turns communication good comes last
             List<string> lstMsg = ProgramFixture.lstRunAnswering(() =>
@@ -130,10 +215,12 @@ namespace Robotics.Tests
                 rbt.vSend("battery");
                 rbt.vSend("awake");
                 RobotStandIn.vWaitUntil(() => (enuHmiBtnCol)tsb("tsbRcs").Tag == enuHmiBtnCol.Green
-                    && fiArr.GetValue(fx.frmMai) is Form frmArr && frmArr != oArr && frmArr.IsDisposed);
+                    && frmArr != oArr && frmArr.IsDisposed);
             });
 
             Assert.Empty(lstMsg);
+            // The awake report's arrow was shown on the UI thread
+            Assert.False(frmArr.InvokeRequired);
             Assert.Equal(enuHmiBtnCol.Orange, tsb("tsbDld").Tag);
         }
     }
