@@ -70,12 +70,13 @@ namespace nspEasyAsuro2p0
             try
             {
                 // The actor and sensor combo boxes read their item lists from this table. If
-                // loading fails, the whole process ends with exit code 0 and shows no message.
+                // loading fails, the error is shown and the whole process ends with exit code 1.
                 clsTokenTypes.vConvertTokensNodeListToTokensTable();
             }
-            catch
+            catch (Exception ex)
             {
-                Environment.Exit(0);
+                MessageBox.Show(ex.Message, "Error:");
+                Environment.Exit(1);
             }
 
             // The interpreter keeps the token list and debug list that yaTknLst and myDebugList
@@ -626,7 +627,7 @@ namespace nspEasyAsuro2p0
             } // for loop
 
             // check too many DwnVios
-            if (viosN.Count > 2)
+            if (viosN.FindAll(vioN => vioN.eVioFlwDir == enuVioFlowDirection.Dwn).Count > 2)
             {
                 MessageBox.Show("Debug error: more than two Down-type neighbour vios detected");
             }
@@ -1023,6 +1024,8 @@ namespace nspEasyAsuro2p0
 
                     _vioCurDrgVio.pnl.Show();
                     _vioCurMseSelVio.pnl.Hide();
+                    // A new drag starts without a snap
+                    _bSglDrgVioConAlw = false;
 
                     // The cell is cleared while dragging. The placement preview in mouse move then
                     // does not see the dragged vio as its own neighbour.
@@ -1151,7 +1154,7 @@ namespace nspEasyAsuro2p0
                                         Point pntTgt = this.pntConvertFieldCoordsToFieldLocation(pntViaFcd);
                                         _vioCurDrgVio.pnl.Location = pntTgt;
                                         // Stays set until mouse up, even if the copy later leaves
-                                        // docking range.
+                                        // docking range; mouse up links only on an empty field.
                                         _bSglDrgVioConAlw = true;
                                     }
                                 }
@@ -1206,7 +1209,8 @@ namespace nspEasyAsuro2p0
                         _vioCurDrgVio.pnl.Dispose();
                         _vioCurDrgVio = null;
 
-                        if (_bSglDrgVioConAlw)
+                        // A drop over a field that holds another vio never links there
+                        if (_bSglDrgVioConAlw && _vioPbdArr[pntMouDwnFcd.X, pntMouDwnFcd.Y] == null)
                         {
                             _bSglDrgVioConAlw = false;
                             vMoveVioObjectXToFieldLocationY(_vioCurMseSelVio, pntMouDwnFcd);
@@ -1810,8 +1814,9 @@ namespace nspEasyAsuro2p0
 
 
         /// <summary>
-        /// Clears whichever next slot of the previous vio points here. If neither slot points here,
-        /// the links on the two sides are out of step and an exception is thrown.
+        /// Clears whichever next slot of the previous vio points here, or its previous link when
+        /// the two are linked head to head. If none points here, the links on the two sides are
+        /// out of step and an exception is thrown.
         /// </summary>
         private void vDisconnectExternalDownlink(clsF11VioObject vioCur)
         {
@@ -1831,6 +1836,12 @@ namespace nspEasyAsuro2p0
                     if (vioA.pntNxtVio1 == vioCur.pntFld)
                     {
                         vioA.pntNxtVio1 = null;
+                        return;
+                    }
+                    else if (vioA.pntPrvVio == vioCur.pntFld)
+                    {
+                        // Linked previous to previous (head to head)
+                        vioA.pntPrvVio = null;
                         return;
                     }
                     else
@@ -1856,8 +1867,8 @@ namespace nspEasyAsuro2p0
 
 
         /// <summary>
-        /// Clears the previous link of each next vio only if it points here. A next vio that was
-        /// linked the other way round keeps its link.
+        /// Clears the link of each next vio that points here: its previous link, or its next link
+        /// when the two are linked next to next (tail to tail).
         /// </summary>
         private void vDisconnectExternalUplinks(clsF11VioObject vioCur)
         {
@@ -1872,6 +1883,10 @@ namespace nspEasyAsuro2p0
                 {
                     vioA.pntPrvVio = null;
                 }
+                if (vioA.pntNxtVio0 == vioCur.pntFld)
+                {
+                    vioA.pntNxtVio0 = null;
+                }
             }
 
             if (vioCur.pntNxtVio1 != null)
@@ -1881,6 +1896,10 @@ namespace nspEasyAsuro2p0
                 if (vioB.pntPrvVio == vioCur.pntFld)
                 {
                     vioB.pntPrvVio = null;
+                }
+                if (vioB.pntNxtVio0 == vioCur.pntFld)
+                {
+                    vioB.pntNxtVio0 = null;
                 }
             }
         }
@@ -2326,8 +2345,9 @@ namespace nspEasyAsuro2p0
                 if (pntSns != null)
                 {
                     // A sensor with a missing branch takes priority. The first free neighbour, in
-                    // east-first clockwise order, gets the marker.
-                    pntMkr = lstGetListWithEmptyClockwiseEastwardEmptyFieldLocations((Point)pntSns)[0];
+                    // east-first clockwise order, gets the marker; with none free, no field does.
+                    List<Point> lstPntSnsEmp = lstGetListWithEmptyClockwiseEastwardEmptyFieldLocations((Point)pntSns);
+                    pntMkr = lstPntSnsEmp.Count != 0 ? lstPntSnsEmp[0] : (Point?)null;
                 }
                 else
                     pntMkr = pntGetFirstClockwiseEastwardAllowedFieldLocations(lstVioOpenEnd);
@@ -2384,16 +2404,19 @@ namespace nspEasyAsuro2p0
 
         /// <summary>
         /// Collects the fields where the flow starting at pntFcd stops. These are vios with no next
-        /// link to follow. Fields already in the list are skipped, which stops a loop of links from
-        /// recursing forever. An Inn vio counts as an end only if it is an IFF with no next link.
-        /// Other Inn vios return without adding anything. A sensor follows both branches.
+        /// link to follow. Fields already in the list, or already walked (lstPntWlk), are skipped,
+        /// which stops a loop of links from recursing forever. An Inn vio counts as an end only if
+        /// it is an IFF with no next link. Other Inn vios return without adding anything. A sensor
+        /// follows both branches.
         /// </summary>
-        private void vGetListWithAllFlowOpenEndFieldLocations(Point pntFcd, ref List<Point> lstPnt)
+        private void vGetListWithAllFlowOpenEndFieldLocations(Point pntFcd, ref List<Point> lstPnt, List<Point> lstPntWlk = null)
         {
-            if (lstPnt.Contains(pntFcd))
+            lstPntWlk = lstPntWlk ?? new List<Point>();
+            if (lstPnt.Contains(pntFcd) || lstPntWlk.Contains(pntFcd))
             {
                 return;
             }
+            lstPntWlk.Add(pntFcd);
 
             clsF11VioObject vio = this._vioPbdArr[pntFcd.X, pntFcd.Y];
 
@@ -2406,38 +2429,38 @@ namespace nspEasyAsuro2p0
                         {
                             break;
                         }
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt, lstPntWlk);
                     }
                     return;
                 case enuVioFlowDirection.Out:
                     if (vio.pntNxtVio0 != null)
                     {
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
                 case enuVioFlowDirection.Sns:
                     if (vio.pntNxtVio0 != null)
                     {
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt, lstPntWlk);
                     }
                     if (vio.pntNxtVio1 != null)
                     {
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio1, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio1, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
                 case enuVioFlowDirection.Dwn:
                     if (vio.pntNxtVio0 != null)
                     {
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
                 case enuVioFlowDirection.Udf:
                     if (vio.pntNxtVio0 != null)
                     {
-                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt);
+                        this.vGetListWithAllFlowOpenEndFieldLocations((Point)vio.pntNxtVio0, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
@@ -2462,7 +2485,7 @@ namespace nspEasyAsuro2p0
                 {
                     if (vio.pntNxtVio0 == null)
                     {
-                        return (vio.pntNxtVio0);
+                        return (vio.pntFld);
                     }
                     if (vio.pntNxtVio1 == null)
                     {
@@ -2478,11 +2501,19 @@ namespace nspEasyAsuro2p0
         /// <summary>
         /// Follows previous links back to where the flow starts and adds that field. An Out vio is
         /// followed back only when it is THEN or ELSE. Any other Out vio is itself the beginning.
-        /// This walk has no repeat guard.
+        /// A field already walked (lstPntWlk) ends the walk, so a loop of links does not recurse
+        /// forever.
         /// </summary>
-        private void vGetListWithAllFlowOpenBeginFieldLocations(Point pntFcd, ref List<Point> lstPnt)
+        private void vGetListWithAllFlowOpenBeginFieldLocations(Point pntFcd, ref List<Point> lstPnt, List<Point> lstPntWlk = null)
         {
             clsF11VioObject vio;
+
+            lstPntWlk = lstPntWlk ?? new List<Point>();
+            if (lstPntWlk.Contains(pntFcd))
+            {
+                return;
+            }
+            lstPntWlk.Add(pntFcd);
 
             vio = this._vioPbdArr[pntFcd.X, pntFcd.Y];
             switch (vio.eVioFlwDir)
@@ -2490,7 +2521,7 @@ namespace nspEasyAsuro2p0
                 case enuVioFlowDirection.Inn:
                     if (vio.pntPrvVio != null)
                     {
-                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt);
+                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
@@ -2499,7 +2530,7 @@ namespace nspEasyAsuro2p0
                     {
                         if (vio.pntPrvVio != null)
                         {
-                            this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt);
+                            this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt, lstPntWlk);
                             return;
                         }
                     }
@@ -2507,21 +2538,21 @@ namespace nspEasyAsuro2p0
                 case enuVioFlowDirection.Sns:
                     if (vio.pntPrvVio != null)
                     {
-                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt);
+                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
                 case enuVioFlowDirection.Dwn:
                     if (vio.pntPrvVio != null)
                     {
-                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt);
+                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
                 case enuVioFlowDirection.Udf:
                     if (vio.pntPrvVio != null)
                     {
-                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt);
+                        this.vGetListWithAllFlowOpenBeginFieldLocations((Point)vio.pntPrvVio, ref lstPnt, lstPntWlk);
                         return;
                     }
                     break;
@@ -3071,8 +3102,8 @@ namespace nspEasyAsuro2p0
 
         /// <summary>
         /// For two main directions one step apart, returns the diagonal between them, for example
-        /// EAST (2) and SOUT (4) give SOEA (3). Values that differ by 6 are also accepted. The
-        /// result is always the smaller value plus one. Other pairs return null.
+        /// EAST (2) and SOUT (4) give SOEA (3): the smaller value plus one. NORT (0) and WEST (6),
+        /// which differ by 6, give NOWE (7). Other pairs return null.
         /// </summary>
         private static enuWdr? eCalculateIntermediateWinddirectionFromEvenNeighbourWinddirectionsXAndY(enuWdr eWda, enuWdr eWdb)
         {
@@ -3094,6 +3125,11 @@ namespace nspEasyAsuro2p0
             if ((Math.Abs((int)eWda - (int)eWdb) != 2) && (Math.Abs((int)eWda - (int)eWdb) != 6))
             {
                 return (null);
+            }
+
+            if (Math.Abs((int)eWda - (int)eWdb) == 6)
+            {
+                return (enuWdr.NOWE);
             }
 
             if (eWda < eWdb)

@@ -61,6 +61,8 @@ namespace nspEasyAsuro2p0
                 sTknTyp = xnSactr.Attributes[1].Value;
                 // Throws if the text is not a number or is larger than 255.
                 yCbxCnt = System.Convert.ToByte(xnSactr.Attributes[2].Value);
+                // A sactor with no label attribute gets no label, not the one before it
+                sLblTxt = "";
                 if (yCbxCnt > 2)
                 {
                     sLblTxt = System.Convert.ToString(xnSactr.Attributes[3].Value);

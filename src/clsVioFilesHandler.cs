@@ -252,8 +252,8 @@ namespace nspEasyAsuro2p0
             // Pre-fill filename box with last saved path
             openFileDialog.FileName = _sLstSavVioPgmFilePath;
 
-            openFileDialog.ShowDialog();
-            if (openFileDialog.FileName == "")
+            // Cancel keeps the pre-filled name, so only OK loads a file
+            if (openFileDialog.ShowDialog() != DialogResult.OK || openFileDialog.FileName == "")
             {
                 return null;
             }

@@ -487,7 +487,7 @@ namespace nspEasyAsuro2p0
          // the visual object dimensions.
          _iDrwPnlHgtPix = ClientSize.Height - this.MainMenuStrip.Height - this.tspVioTyp.Height;
 
-         _iDrwPnlWdtPix = this.Width;
+         _iDrwPnlWdtPix = ClientSize.Width;
 
 
          _iHrzVioSizPix = _iDrwPnlWdtPix / 12;

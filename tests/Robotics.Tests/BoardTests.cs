@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -58,13 +59,71 @@ namespace Robotics.Tests
             Assert.True(bRunInterpreter(out _));
             Assert.Equal(new byte[] { 0x80, 0x40 | 0x02, 10, 107, 107, 0x81, 0 }, fx.plc.yaTknLst);
 
-            fx.vDragField(2, 0, 6, 5);
+            fx.vDragField(2, 0, new Point(6, 5));
             Assert.Null(fx.plc[2, 0]);
             Assert.Equal(enuVioType.STO, fx.plc[6, 5].eVioTyp);
             Assert.Null(fx.plc[1, 0].pntNxtVio0);
+            // Snapped beside the Actor, then dropped on it: the Stop goes back, the Actor stays
+            fx.vDragField(6, 5, new Point(2, 0), new Point(1, 0));
+            Assert.Equal(enuVioType.ACT, fx.plc[1, 0].eVioTyp);
+            Assert.Equal(enuVioType.STO, fx.plc[6, 5].eVioTyp);
 
             fx.vClickField(6, 5, MouseButtons.Right);
             Assert.Null(fx.plc[6, 5]);
+        }
+
+        [Fact]
+        public void TheMarkerFindsNoFieldAtTheRightEdgeWithoutFailing()
+        {
+            // The marker's field (11, 1) has blocks north and west of it
+            fx.vClickField(8, 1);
+            fx.vPlace(enuVioType.STA, enuVioType.ACT, enuVioType.ACT);
+            fx.vClickField(11, 0);
+            fx.lstPlace(enuVioType.ACT);
+            Assert.Equal(enuVioType.ACT, fx.plc[11, 0].eVioTyp);
+
+            // A sensor in the corner with its Then below it has no free side left for its Else
+            fx.plc.vClearVioBoard();
+            fx.vClickField(9, 0);
+            fx.vPlace(enuVioType.STA, enuVioType.IFF, enuVioType.SNS, enuVioType.THN);
+            fx.vClickField(9, 0);
+            Assert.Null(fx.plc.prpMkrVio);
+        }
+
+        [Fact]
+        public void BlocksLinkedHeadToHeadTailToTailOrInARingAreHandled()
+        {
+            // Between the starts of two chains an Actor links head to head with (2, 0), between
+            // their ends tail to tail; either is deleted, and a click on the chain still works
+            foreach (bool bHead in new[] { true, false })
+            {
+                // A Stop placed before a chain of Actors and removed leaves the chain running back
+                int xBck = bHead ? 1 : 4;
+                fx.vClickField(xBck, 0);
+                fx.vPlace(enuVioType.ACT, enuVioType.ACT);
+                fx.vClickField(xBck - 1, 0);
+                fx.vPlace(enuVioType.STO);
+                fx.vClickField(xBck - 1, 0, MouseButtons.Right);
+                fx.vClickField(bHead ? 4 : 1, 0);
+                fx.vPlace(enuVioType.ACT, enuVioType.ACT);
+                fx.vClickField(3, 0);
+                fx.vPlace(enuVioType.ACT);
+                Func<Point?> pntLnk = () => bHead ? fx.plc[2, 0].pntPrvVio : fx.plc[2, 0].pntNxtVio0;
+                Assert.Equal(new Point(3, 0), pntLnk());
+                fx.vClickField(3, 0, MouseButtons.Right);
+                Assert.Null(pntLnk());
+                fx.vClickField(1, 0);
+                fx.plc.vClearVioBoard();
+            }
+
+            // Eight Actors closed into a ring
+            foreach (Point pnt in new[] { new Point(0, 0), new Point(1, 0), new Point(2, 0), new Point(2, 1), new Point(2, 2), new Point(0, 1), new Point(0, 2), new Point(1, 2) })
+            {
+                fx.vClickField(pnt.X, pnt.Y);
+                fx.lstPlace(enuVioType.ACT);
+            }
+            Assert.Equal(new Point(2, 2), fx.plc[1, 2].pntPrvVio);
+            Assert.Equal(new Point(0, 2), fx.plc[1, 2].pntNxtVio0);
         }
 
         [Fact]
@@ -170,6 +229,11 @@ namespace Robotics.Tests
             Assert.True(bRunInterpreter(out _));
             Assert.Equal(new byte[] { 0x80, 0x88, 25, 0x86, 3, 0 }, yaTkn);
             Assert.Equal(yaTkn, fx.plc.yaTknLst);
+
+            // Cancel loads nothing, though the dialog offers the last saved file
+            fx.plc.vClearVioBoard();
+            ProgramFixture.lstRunAnswering(() => fx.tmi("tspMaiMnuFil", "tmiMaiFilLoa").PerformClick());
+            Assert.Null(fx.plc[0, 0]);
             File.Delete(sPth);
         }
 

@@ -116,15 +116,18 @@ namespace Robotics.Tests
             vRaise(pnl, "OnMouseUp", mea);
         }
 
-        /// <summary>A user drags the block on field (x, y) to field (xTo, yTo).</summary>
-        public void vDragField(int x, int y, int xTo, int yTo)
+        /// <summary>A user drags the block on field (x, y) over the fields pntaTo and drops it on the last.</summary>
+        public void vDragField(int x, int y, params Point[] pntaTo)
         {
             vMoveMouseToField(x, y);
             var mea = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
             Panel pnl = plc[x, y].pnl;
             vRaise(pnl, "OnMouseDown", mea);
-            vMoveMouseToField(xTo, yTo);
-            plc.evtVioObjectMouseMove(pnl, mea);
+            foreach (Point pntTo in pntaTo)
+            {
+                vMoveMouseToField(pntTo.X, pntTo.Y);
+                plc.evtVioObjectMouseMove(pnl, mea);
+            }
             plc.evtVioObjectMouseUp(pnl, mea);
         }
 
