@@ -91,18 +91,9 @@ namespace nspEasyAsuro2p0
             _oSerPor.DataReceived +=
                 new SerialDataReceivedEventHandler(DataReceivedEventHandler);
 
-            try
-            {
-                // Open it
-                _oSerPor.Open();
-            }
-            catch
-            {
-                // The open failure is shown, as OpenDefaultCommunicationChannel does, and the port
-                // stays closed; thrown, it reached the port selection unhandled and ended the program.
-                MessageBox.Show("Unable to open Comport: " + _oSerPor.PortName +
-                    "\nProbably it is occupied by some other running Application...", "Comport error");
-            }
+            // Open it; a failure is shown and the port stays closed (thrown, it reached the port
+            // selection unhandled and ended the program)
+            OpenDefaultCommunicationChannel();
         }
 
         public void DataReceivedEventHandler(object sender, SerialDataReceivedEventArgs e)
