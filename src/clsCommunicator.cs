@@ -308,7 +308,6 @@ namespace nspEasyAsuro2p0
                 case enuXrmTyp.Robot:
                     switch (utsIrm.eMsgCmd)
                     {
-                        // IDS_ram_2vst0
                         case enuXrmCmd.ProgramDownloadRequest:
                             _utsTxIrm = utsIrm;
                             break;
@@ -339,21 +338,17 @@ namespace nspEasyAsuro2p0
                 case enuXrmTyp.System:
                     switch (utsIrm.eMsgCmd)
                     {
-                        // IDS_ram_2vst2
                         case enuXrmCmd.SystemCommunicatorStateMachineAliveRequest:
                             break;
 
-                        // IDS_ram_2vst3
                         case enuXrmCmd.SystemCommunicatorStateMachineAliveResponse:
                             // The alive response is forwarded to the network like any other
                             // unlisted System command.
                             goto default;
 
-                        // IDS_ram_2vst6
                         case enuXrmCmd.SystemCommunicatorStateMachineStartCommand:
                             break;
 
-                        // IDS_ram_2vst7
                         case enuXrmCmd.SystemCommunicatorStateMachineResetCommand:
                             // This state has no case in the controller, so the next pass reports
                             // it and returns to Idle.
@@ -370,7 +365,6 @@ namespace nspEasyAsuro2p0
                 case enuXrmTyp.Network:
                     switch (utsIrm.eMsgCmd)
                     {
-                        // IDS_ram_2vnt0
                         case enuXrmCmd.NetworkAliveRequest:
                             // Marks a transmission for the controller; default then does nothing
                             // more, so the message is not forwarded directly.

@@ -2703,18 +2703,15 @@ namespace nspEasyAsuro2p0
                     default:
                         this.vioF12CreateAndShowVioAtFieldX(vioNws[vioNws.Count - 1].pntFld, eVioTyp, lstCbxTxt);
                         clsF11VioObject vioOut, vioTgt, vioTmp;
-                        //Function 1/3
                         vioTmp = vioNws[vioNws.Count - 1];
                         vioTgt = this._vioPbdArr[vioTmp.pntFld.X, vioTmp.pntFld.Y];
 
-                        //Function 2/3
                         for (int i = 0; i < vioNws.Count; i++)
                         {
                             vioTmp = vioNws[i];
                             clsF11VioObject vioB = this._vioPbdArr[vioTmp.pntFld.X, vioTmp.pntFld.Y];
                             vCopyVioConnectionAndFlowDataFromVioAToVioB(vioTmp, vioB);
                         }
-                        //Function 3/3
                         for (int i = 0; i < vioNws.Count - 1; i++)
                         {
                             vioTmp = vioNws[i];

@@ -112,7 +112,6 @@ using System.Timers;
 
 		#region output actions...., done by dtgXY
 		// *** actions FROM Rx to Tx...
-		//--- 1.2: --outgoing 
 	    /// <summary>
 	    /// Target system Received data handler
 	    /// </summary>
@@ -155,7 +154,6 @@ using System.Timers;
 			}
 		}
 
-		//--- 2.2: --incoming message
 	    /// <summary>
 	    /// Target system data handler.
 	    /// </summary>
@@ -165,7 +163,6 @@ using System.Timers;
 	        vF71HandleTxModeIncomingIrmMessages(utsIrm);
 	    }
 
-        // 3--- output data type handler...
         /// <summary>
         /// F71 Tx mode output data handler.
         /// </summary>
@@ -255,7 +252,6 @@ using System.Timers;
 
 		#region internal coder...
 
-		//--- 1 Teachings...
 	    /// <summary>
 	    /// Create a network Alive request message.
 	    /// </summary>
@@ -273,7 +269,6 @@ using System.Timers;
 			return utsIrm;
 		}
 
-		//--2 API lib...
 	    /// <summary>
 	    /// RX mode send an INODP.
 	    /// </summary>
@@ -304,7 +299,6 @@ using System.Timers;
 		}
 
 
-		//--3 *** FINITE Machine...
 		private void vNetworkerControllerThread()
 		{
 			// The loop polls the state machine every ten milliseconds until the exit flag is set.
@@ -323,9 +317,7 @@ using System.Timers;
 		{
 			switch (_eNwrCtlSte)
 			{
-					// *** loop into status 00...
 				case enuNwrObjSte.Idle:
-					//---a...
 					if (_bSgnTxModRxMsgRcv)
 					{
 						_bSgnTxModRxMsgRcv = false;
@@ -334,7 +326,6 @@ using System.Timers;
 						_eNwrCtlSte = enuNwrObjSte.TxAnyMessage;
 						return;
 					}
-					//---b...
 					if (_bSgnNwrAlvChkTmeOut)
 					{
 						_bSgnNwrAlvChkTmeOut = false;
@@ -370,7 +361,6 @@ using System.Timers;
 					vF71TxModeOutgoingDataHandler(_utsTxModTxIrm);
 					return;
 
-				//---c...
 				case enuNwrObjSte.WaitingForAnyMessageResponse:
 					if (_bSgnSysRegMsgRcvTmi)
 					{
@@ -393,7 +383,6 @@ using System.Timers;
 						_eNwrCtlSte = enuNwrObjSte.PackageResponseTimeOut;
 						return;
 					}
-					//---d...
 					break;
 
 					// Package response time in
