@@ -63,7 +63,7 @@ namespace nspEasyAsuro2p0
             // vBlinkExistingViosAtFieldCoordsFromFieldCoordsList has turned it on.
             _tmrVioBlk = new Timer();
             this._tmrVioBlk.Enabled = false;
-            this._tmrVioBlk.Interval = 500;
+            this._tmrVioBlk.Interval = cstProgrammer.iVioBlkTmrTmoMsc;
             this._tmrVioBlk.Tick += new EventHandler(this.tmrVioBlk_Tick);
 
             // On load User Defined Conversion Instruction XML file
@@ -102,8 +102,8 @@ namespace nspEasyAsuro2p0
         {
             eVioXfc, // X-field-ref vio
             eVioYfc, // Y-field-ref vio
-            eVioXpc, // X-pixel-ref vio
-            eVioYpc, // Y-pixel-ref vio
+            eVioXpc, // X-Previous-reference vio
+            eVioYpc, // Y-Previous-reference vio
             eVioXn0, // X-Next0-reference vio
             eVioYn0, // Y-Next0-reference vio
             eVioXn1, // X-Next1-reference vio
@@ -379,7 +379,7 @@ namespace nspEasyAsuro2p0
         /// </summary>
         public void vSetMagneticDistanceInPixels()
         {
-            _iMgnDckDisPix = ((_iHrzVioSizPix + _iVrtVioSizPix) / 2) * 25 / 100;
+            _iMgnDckDisPix = ((_iHrzVioSizPix + _iVrtVioSizPix) / 2) * cstProgrammer.iMgnDckDstPct / 100;
         }
 
 
@@ -392,9 +392,9 @@ namespace nspEasyAsuro2p0
         public void vClearVioBoard()
         {
             _lstLblNam.Clear();
-            for (int x = 0; x < 12; x++)
+            for (int x = 0; x < cstProgrammer.iNofVisHrzVio; x++)
             {
-                for (int y = 0; y < 10; y++)
+                for (int y = 0; y < cstProgrammer.iNofVisVrtVio; y++)
                 {
                     if (_vioPbdArr[x, y] != null)
                     {
@@ -730,7 +730,7 @@ namespace nspEasyAsuro2p0
             Point? pntAll = null;
             List<Point> lstNws = new List<Point>();
             int iOfs = 0;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < cstProgrammer.iNumberOfMainWindDirections; i++)
             {
                 // (2 + i * 2) % 8 gives 2, 4, 6, 0 for i = 0..3, that is EAST, SOUT, WEST, NORT.
                 // The cast relies on enuWdr numbering the eight directions 0..7 clockwise from
@@ -972,7 +972,7 @@ namespace nspEasyAsuro2p0
         private static bool bCheckForInstructionVio(enuVioType eVioTyp)
         {
             // instruction vios are for now below 14
-            if ((int)eVioTyp < 14)
+            if (eVioTyp < enuVioType.VIO_CNT)
             {
                 return true;
             }
@@ -1606,7 +1606,7 @@ namespace nspEasyAsuro2p0
             }
             else
             {
-                _tmrVioBlk.Tag = 5;
+                _tmrVioBlk.Tag = cstProgrammer.iVioBlkTmrBlkCnt;
             }
 
             _tmrVioBlk.Enabled = true;
@@ -4224,9 +4224,9 @@ namespace nspEasyAsuro2p0
         public static extern int SendMessage(int hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
         private static void vSetControlHeightByWindowsMessage(Control ctl, int newHeight)
         {
-            // 0x0153 is the Win32 CB_SETITEMHEIGHT message. A wParam of -1 sets the height of the
-            // combo box's selection field, not of the list items.
-            SendMessage((int)ctl.Handle, 0x0153, (IntPtr)(-1), (IntPtr)newHeight);
+            // CB_SETITEMHEIGHT with a wParam of -1 sets the height of the combo box's selection
+            // field, not of the list items.
+            SendMessage((int)ctl.Handle, cstProgrammer.CB_SETITEMHEIGHT, (IntPtr)(-1), (IntPtr)newHeight);
             ctl.Refresh();
         }
 
@@ -4316,35 +4316,35 @@ namespace nspEasyAsuro2p0
             XmlNodeList _VioNde = xmlDoc.GetElementsByTagName("Vio");
             foreach (XmlNode nd in _VioNde)
             {
-                Point pntFcd = new Point(int.Parse(nd.ChildNodes[0].InnerText), int.Parse(nd.ChildNodes[1].InnerText));
+                Point pntFcd = new Point(int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioXfc].InnerText), int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioYfc].InnerText));
                 Point? pntPrv, pntNx0, pntNx1;
                 // Only the X text of each pair is tested for empty. The Y is parsed only when X is
                 // present.
-                if (nd.ChildNodes[2].InnerText == "")
+                if (nd.ChildNodes[(int)enuVioFileIndexes.eVioXpc].InnerText == "")
                 {
                     pntPrv = null;
                 }
                 else
                 {
-                    pntPrv = new Point(int.Parse(nd.ChildNodes[2].InnerText), int.Parse(nd.ChildNodes[3].InnerText));
+                    pntPrv = new Point(int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioXpc].InnerText), int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioYpc].InnerText));
                 }
-                if (nd.ChildNodes[4].InnerText == "")
+                if (nd.ChildNodes[(int)enuVioFileIndexes.eVioXn0].InnerText == "")
                 {
                     pntNx0 = null;
                 }
                 else
                 {
-                    pntNx0 = new Point(int.Parse(nd.ChildNodes[4].InnerText), int.Parse(nd.ChildNodes[5].InnerText));
+                    pntNx0 = new Point(int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioXn0].InnerText), int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioYn0].InnerText));
                 }
-                if (nd.ChildNodes[6].InnerText == "")
+                if (nd.ChildNodes[(int)enuVioFileIndexes.eVioXn1].InnerText == "")
                 {
                     pntNx1 = null;
                 }
                 else
                 {
-                    pntNx1 = new Point(int.Parse(nd.ChildNodes[6].InnerText), int.Parse(nd.ChildNodes[7].InnerText));
+                    pntNx1 = new Point(int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioXn1].InnerText), int.Parse(nd.ChildNodes[(int)enuVioFileIndexes.eVioYn1].InnerText));
                 }
-                string sTyp = nd.ChildNodes[8].InnerText;
+                string sTyp = nd.ChildNodes[(int)enuVioFileIndexes.eVioTyp].InnerText;
                 enuVioType eVio = clsF17VioTypes.eFindVioTypeByStringName(sTyp);
                 List<string> lstCob = new List<string>();
                 switch (eVio)
@@ -4361,9 +4361,9 @@ namespace nspEasyAsuro2p0
                         break;
                     case enuVioType.ACT:
                     case enuVioType.SNS:
-                        lstCob.Add(nd.ChildNodes[9].InnerText);
-                        lstCob.Add(nd.ChildNodes[10].InnerText);
-                        lstCob.Add(nd.ChildNodes[11].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb0].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb1].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb2].InnerText);
                         break;
                     case enuVioType.GTO:
                         // GTO collects every child named Cbx000 rather than reading a fixed index,
@@ -4377,18 +4377,18 @@ namespace nspEasyAsuro2p0
                         }
                         break;
                     case enuVioType.LBL:
-                        lstCob.Add(nd.ChildNodes[9].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb0].InnerText);
                         break;
                     case enuVioType.DLY:
-                        lstCob.Add(nd.ChildNodes[9].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb0].InnerText);
                         break;
                     case enuVioType.SPD:
-                        lstCob.Add(nd.ChildNodes[9].InnerText);
-                        lstCob.Add(nd.ChildNodes[10].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb0].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb1].InnerText);
                         break;
                     case enuVioType.DSP:
-                        lstCob.Add(nd.ChildNodes[9].InnerText);
-                        lstCob.Add(nd.ChildNodes[10].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb0].InnerText);
+                        lstCob.Add(nd.ChildNodes[(int)enuVioFileIndexes.eVioCb1].InnerText);
                         break;
                     case enuVioType.SWI:
                         break;

@@ -346,10 +346,10 @@ using System.Timers;
 					int iIrmStuLen = Marshal.SizeOf(typeof(stuIrm));
 					int iTgmDtaLen = iIrmStuLen + _utsTxModTxIrm.yMsgLen;
 
-					int iRspDtaLen = iIrmStuLen + 20;
+					int iRspDtaLen = iIrmStuLen + clsUnPackerConstants.yNumOfPkgDtaChrMax;
 					
 					// Reply timeout grows with message size at five milliseconds per byte for the
-					// sent telegram plus an assumed reply of the struct size and twenty bytes.
+					// sent telegram plus an assumed reply of the struct size and the largest package data.
 					_tmrF71RcvMsgTmo.Interval = iTgmDtaLen * 5 + iRspDtaLen * 5;
 					_tmrF71RcvMsgTmo.Enabled = true;
 					

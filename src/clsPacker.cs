@@ -75,7 +75,7 @@ namespace nspEasyAsuro2p0
                     utsMsg.eMsgTyp = enuXrmTyp.Robot;
                     utsMsg.eMsgCmd = enuXrmCmd.RobotLowBatteryAlarm;
                     vF81RxModeOutgoingDataHandler(utsMsg, 0);
-                    _iBatLowMsgCtn = 100;
+                    _iBatLowMsgCtn = cstProgrammer.iBatLowSeqMsgDetCntForErrRpt;
                 }
 
                 _iBatLowMsgCtn--;
@@ -332,7 +332,7 @@ namespace nspEasyAsuro2p0
                         _tmrF81RcvPkgTmo.Stop();
                         gucChkSum += ucRcvChr;
                         // Checked modulo 256; the byte sum already wraps.
-                        if ((gucChkSum & 255) != 170)
+                        if ((gucChkSum & 255) != clsUnPackerConstants.yChkSumCmpByt)
                         {
                             gucRcvPkg_RcvStm = ReceiverState.RCV_STE_WFR_PKG_STX;
                             return false;
@@ -408,7 +408,7 @@ namespace nspEasyAsuro2p0
                 i++;
             }
             // Chosen so the whole package sums to 170 mod 256, e.g. a sum of 100 gives 70.
-            yTxBuf[iPkgBufLen - 2] = (byte)(170 - yCsm); 
+            yTxBuf[iPkgBufLen - 2] = (byte)(clsUnPackerConstants.yChkSumCmpByt - yCsm); 
 
             return yTxBuf;
         }

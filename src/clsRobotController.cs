@@ -426,7 +426,7 @@ namespace nspEasyAsuro2p0
                     _bF51SgnRxModTxMsgAckRcvTmi = false;
                     // 10 ms, but the state is only checked every 100 ms, so the real pause after
                     // the acknowledge is at least one poll tick.
-                    _tmrF51GenDlyTmr.Interval = 10;
+                    _tmrF51GenDlyTmr.Interval = cstProgrammer.iWrsReqVrsAlvReqTmoMsc;
                     _bF51SgnTmrGenDlyTmo = false;
                     _tmrF51GenDlyTmr.Enabled = true;
                     _eRbcStmSte = enuRbcStmSte.WaitingForRobotProgramWarmResetExecuted;

@@ -75,13 +75,12 @@ namespace nspEasyAsuro2p0
         public const int iSysStmCtlTmoMsc = 100;   // System state machine control loop timeout, 100 mSec
 
         /// <summary>
-        /// Only 10 ms, far shorter than the other timeouts, so a missing reply is noticed within
-        /// about one controller loop.
+        /// The pause between the acknowledge of a warm reset and the alive request that follows it.
         /// </summary>
         public const int iWrsReqVrsAlvReqTmoMsc = 10;      // Waiting for (request version tims alive request)timeout, 10 mSec
 
         /// <summary>
-        /// An error is reported only after 100 battery-low messages arrive in a row.
+        /// One error is reported for each run of up to 100 battery-low messages in a row.
         /// </summary>
         public const int iBatLowSeqMsgDetCntForErrRpt = 100;      // Battery low sequence message detection count for error report, 100 messages
 

@@ -164,7 +164,7 @@ namespace nspEasyAsuro2p0
          vCalculateAllVisualObjectsDimensions();
 
          // Get an instance of the Vio interpreter
-         _clsF12VioPlc = new clsF12VioPlacer(this, 12, 10, _iHrzVioSizPix, _iVrtVioSizPix, this.pnlVioGrd, this);
+         _clsF12VioPlc = new clsF12VioPlacer(this, cstProgrammer.iNofVisHrzVio, cstProgrammer.iNofVisVrtVio, _iHrzVioSizPix, _iVrtVioSizPix, this.pnlVioGrd, this);
 
          _sktRunVioFlowInterpreter = new dgtRunVioFlowInterpreter(_clsF12VioPlc.bF12RunVioFlowInterpreter);
 
@@ -469,7 +469,7 @@ namespace nspEasyAsuro2p0
 
 
          // Tool Strip button width
-         int iTspBtnWdtPix =(  (32 * this.Width) / 1024);
+         int iTspBtnWdtPix =(  (cstProgrammer.iNofTspBtnHrzPix * this.Width) / cstProgrammer.iNofRefScrHrzPix);
          _iTspBtnWdtPix = iTspBtnWdtPix;
 
 
@@ -490,9 +490,9 @@ namespace nspEasyAsuro2p0
          _iDrwPnlWdtPix = ClientSize.Width;
 
 
-         _iHrzVioSizPix = _iDrwPnlWdtPix / 12;
+         _iHrzVioSizPix = _iDrwPnlWdtPix / cstProgrammer.iNofVisHrzVio;
 
-         _iVrtVioSizPix = _iDrwPnlHgtPix / 10;
+         _iVrtVioSizPix = _iDrwPnlHgtPix / cstProgrammer.iNofVisVrtVio;
 
          #endregion
 
@@ -782,10 +782,10 @@ namespace nspEasyAsuro2p0
       {
          this.lbxDbgVioDta.Items.Clear();
 
-         for (int iClmCnt = 0; iClmCnt < 10; iClmCnt++)
+         for (int iClmCnt = 0; iClmCnt < cstProgrammer.iNofVisVrtVio; iClmCnt++)
          {
 
-            for (int iRowCnt = 0; iRowCnt < 12; iRowCnt++)
+            for (int iRowCnt = 0; iRowCnt < cstProgrammer.iNofVisHrzVio; iRowCnt++)
             {
 
                clsF11VioObject VioTevVio = this._clsF12VioPlc[iRowCnt, iClmCnt];
@@ -1111,7 +1111,7 @@ namespace nspEasyAsuro2p0
             this.Invoke(new MethodInvoker(vSystemController));
             // The 100 ms pause sets the polling rate: an acknowledge flag set by an incoming
             // message is picked up on the next Idle tick, at most about 100 ms later.
-            Thread.Sleep(100);
+            Thread.Sleep(cstProgrammer.iSysStmCtlTmoMsc);
          }
       }
 
@@ -2196,7 +2196,7 @@ namespace nspEasyAsuro2p0
          _tmrSysStmCtlTmoTmr.Enabled = true;
          // The timer is already enabled before its interval is set. Setting the interval on an
          // enabled timer restarts its count.
-         _tmrSysStmCtlTmoTmr.Interval = 100;
+         _tmrSysStmCtlTmoTmr.Interval = cstProgrammer.iSysStmCtlTmoMsc;
          _tmrSysStmCtlTmoTmr.Enabled = true;
       }
       private void vSystemStateMachineControlMessageTimerStop()
