@@ -532,8 +532,8 @@ namespace nspEasyAsuro2p0
             clsF11VioObject viaVio;
             clsF11VioObject vibVio;
 
-            viaVio = _vioPbdArr[(int)pntVia.Value.X, (int)pntVia.Value.Y];
-            vibVio = _vioPbdArr[(int)pntVib.Value.X, (int)pntVib.Value.Y];
+            viaVio = _vioPbdArr[pntVia.Value.X, pntVia.Value.Y];
+            vibVio = _vioPbdArr[pntVib.Value.X, pntVib.Value.Y];
 
             if (viaVio.pntNxtVio0 != null)
             {
@@ -740,7 +740,7 @@ namespace nspEasyAsuro2p0
                 pntAll = clsF12VioPlacer.pntGetInboardNeighbourFieldCoordsInWindDirectionX(p, (enuWdr)iOfs);
                 if (pntAll != null)
                 {
-                    if (_vioPbdArr[(int)pntAll.Value.X, (int)pntAll.Value.Y] == null)
+                    if (_vioPbdArr[pntAll.Value.X, pntAll.Value.Y] == null)
                     {
                         lstNws.Add((Point)pntAll);
                     }
@@ -1974,7 +1974,7 @@ namespace nspEasyAsuro2p0
         {
             if (via.pntNxtVio0 == null)
             {
-                if (vib.pntPrvVio == (Point?)null)
+                if (vib.pntPrvVio == null)
                 {
                     via.pntNxtVio0 = vib.pntFld;
                     vib.pntPrvVio = via.pntFld;
@@ -2347,7 +2347,7 @@ namespace nspEasyAsuro2p0
                     // A sensor with a missing branch takes priority. The first free neighbour, in
                     // east-first clockwise order, gets the marker; with none free, no field does.
                     List<Point> lstPntSnsEmp = lstGetListWithEmptyClockwiseEastwardEmptyFieldLocations((Point)pntSns);
-                    pntMkr = lstPntSnsEmp.Count != 0 ? lstPntSnsEmp[0] : (Point?)null;
+                    pntMkr = lstPntSnsEmp.Count != 0 ? lstPntSnsEmp[0] : null;
                 }
                 else
                     pntMkr = pntGetFirstClockwiseEastwardAllowedFieldLocations(lstVioOpenEnd);
@@ -3131,11 +3131,11 @@ namespace nspEasyAsuro2p0
 
             if (eWda < eWdb)
             {
-                return ((enuWdr)(eWda + 1));
+                return (eWda + 1);
             }
             else
             {
-                return ((enuWdr)(eWdb + 1));
+                return (eWdb + 1);
             }
         }
 
@@ -3777,7 +3777,7 @@ namespace nspEasyAsuro2p0
                 iWdtFac = 10;
             }
             iWdt = (iWdt / 10) * iWdtFac;
-            cbx.Width = (int)(iWdt);
+            cbx.Width = iWdt;
             cbx.Font = new Font("Arial", fHgt, GraphicsUnit.Pixel);
             // A combo box's edit height cannot be set through Height, so it is set with a Windows
             // message instead.
@@ -3793,7 +3793,7 @@ namespace nspEasyAsuro2p0
             int iRelLef = 1;
             int iRelTop = 0;
             float fHgt = (this._iVrtVioSizPix - 8) / 3 / 2;
-            lbl.Left = (int)((lbl.Parent.Width / 10)*6);
+            lbl.Left = (lbl.Parent.Width / 10)*6;
             lbl.Text = sLblTxt;
             lbl.Top = iRelTop + ((this._iVrtVioSizPix / 4) * iPosNum) - iPosNum;
             lbl.Top += 1;

@@ -65,7 +65,7 @@ namespace nspEasyAsuro2p0
                 sLblTxt = "";
                 if (yCbxCnt > 2)
                 {
-                    sLblTxt = System.Convert.ToString(xnSactr.Attributes[3].Value);
+                    sLblTxt = xnSactr.Attributes[3].Value;
                 }
 
                 XmlNodeList xnAllChildNodes = xnSactr.ChildNodes;

@@ -176,7 +176,7 @@ namespace nspEasyAsuro2p0
             }
             else
             {
-                OdoCycleTimeInMilliSeconds = (int)iOnSeconds / (iRbtSpd * iOdoCycTimReprConstnt);
+                OdoCycleTimeInMilliSeconds = iOnSeconds / (iRbtSpd * iOdoCycTimReprConstnt);
             }
             return Convert.ToByte(OdoCycleTimeInMilliSeconds);
         }

@@ -667,25 +667,25 @@ namespace nspEasyAsuro2p0
                         // to six. Any other value is spoken as a number.
                         switch (utsIrm.yaMsgDta[0])
                         {
-                           case (byte)1:
+                           case 1:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._1).PlaySync();
                               break;
-                           case (byte)2:
+                           case 2:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._2).PlaySync();
                               break;
-                           case (byte)4:
+                           case 4:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._3).PlaySync();
 
                               break;
-                           case (byte)8:
+                           case 8:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._4).PlaySync();
                               break;
-                           case (byte)16:
+                           case 16:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._5).PlaySync();
 
                               break;
 
-                           case (byte)32:
+                           case 32:
                               new SoundPlayer(nspEasyAsuro2p0.Properties.Resources._6).PlaySync();
                               break;
                            default:
@@ -1135,7 +1135,7 @@ namespace nspEasyAsuro2p0
 
          // 500 ms plus 5 ms per byte of header and data. For example, a 20-byte header with 10
          // data bytes gives 650 ms.
-         iRtnTmoVal = 500 + (int)iMsgHdrLen * 5;
+         iRtnTmoVal = 500 + iMsgHdrLen * 5;
 
          return iRtnTmoVal;
 
