@@ -1171,8 +1171,7 @@ namespace nspEasyAsuro2p0
             if ((_enuDrgSte == enuDraggingState.Normal) && (_enuGluSte == enuGlueState.Unglued) )
             {
                 // where to draw drag vio in board?
-                Point pntMovVioWinLoc = this.pntGetMouseLocationInBoard();
-                Point pntMseScrVioOfs = pntMovVioWinLoc;
+                Point pntMseScrVioOfs = this.pntGetMouseLocationInBoard();
                 pntMseScrVioOfs.Offset(-_pntMseInnVioOfs.X, -_pntMseInnVioOfs.Y);
                 _vioCurDrgVio.pnl.Location = pntMseScrVioOfs;
             }
@@ -1524,10 +1523,9 @@ namespace nspEasyAsuro2p0
         /// </summary>
         private static List<Point> lstGetListWithSurroundingMainInboardFieldCoords(Point pntRefFldCds)
         {
-            List<Point> lstTmp = new List<Point>();
             List<Point> lstNws = new List<Point>();
 
-            lstTmp = lstGetListWithAllMainWindDirectionsUntestedNeighbourFieldCoords(pntRefFldCds);
+            List<Point> lstTmp = lstGetListWithAllMainWindDirectionsUntestedNeighbourFieldCoords(pntRefFldCds);
             foreach (var pnt in lstTmp)
             {
                 if ((pnt.X < 0) || (pnt.X > 11) || (pnt.Y < 0) || (pnt.Y > 9))
@@ -2383,11 +2381,9 @@ namespace nspEasyAsuro2p0
         private Point? pntGetFirstClockwiseEastwardAllowedFieldLocations(List<Point> lstSrcFcd)
         {
             // don't mind to allow this function to process more than one single field location for future use
-            List<Point> lstNwpPnt = new List<Point>();
-
             foreach (Point pntSng in lstSrcFcd)
             {
-                lstNwpPnt = this.lstGetListWithEmptyClockwiseEastwardEmptyFieldLocations(pntSng);
+                List<Point> lstNwpPnt = this.lstGetListWithEmptyClockwiseEastwardEmptyFieldLocations(pntSng);
                 foreach (Point pntNws in lstNwpPnt)
                 {
                     List<enuVioType> permittedVioTypes = lstGetListWithAllowedVioTypesAtFieldLocationX(pntNws);
@@ -2763,8 +2759,6 @@ namespace nspEasyAsuro2p0
         {
             Point? pnt;
 
-            pnt = null;
-
             clsF11VioObject vio = _vioPbdArr[pntPrvVio.X, pntPrvVio.Y];
             clsF11VioObject curvio = _vioPbdArr[pntCurVio.X, pntCurVio.Y];
 
@@ -3074,8 +3068,7 @@ namespace nspEasyAsuro2p0
         {
             if ((_clsSysCtl.bCheckForValidNextVioType(via.eVioTyp, vib.eVioTyp)) || (_clsSysCtl.bCheckForValidNextVioType(vib.eVioTyp, via.eVioTyp)))
             {
-                bool bOk1 = this.bCheckForAndUpdateAllowedConnectionBetweenVioObjectAAndVioObjectB(via, vib);
-                return (bOk1);
+                return (this.bCheckForAndUpdateAllowedConnectionBetweenVioObjectAAndVioObjectB(via, vib));
             }
             else
             {
@@ -3201,8 +3194,7 @@ namespace nspEasyAsuro2p0
             // Takes the field under the panel's centre, so a tile counts as being in the field
             // where most of it lies.
             Point pntTmp = new Point(pnl.Left + _iHrzVioSizPix / 2, pnl.Top + _iVrtVioSizPix / 2);
-            Point pntRes = pntGetFieldCoordsFromBoardPosition(pntTmp);
-            return (pntRes);
+            return (pntGetFieldCoordsFromBoardPosition(pntTmp));
         }
 
         private Point pntConvertFieldCoordsToFieldLocation(Point pntSrc)
@@ -3217,8 +3209,7 @@ namespace nspEasyAsuro2p0
 
         private Point pntGetFieldCoordsFromBoardPosition(Point pntBrd)
         {
-            Point pntRes = new Point(pntBrd.X / _iHrzVioSizPix, pntBrd.Y / _iVrtVioSizPix);
-            return (pntRes);
+            return (new Point(pntBrd.X / _iHrzVioSizPix, pntBrd.Y / _iVrtVioSizPix));
         }
 
         private void vPutDragVioIntoMouseSelectedField()
@@ -3319,9 +3310,7 @@ namespace nspEasyAsuro2p0
         {
             Point pntA0 = this.pntGetVirtualDragVioCentreLocation();
 
-            Point pntA1 = pntGetFieldCoordsFromBoardPosition(pntA0);
-
-            return (pntA1);
+            return (pntGetFieldCoordsFromBoardPosition(pntA0));
         }
 
         /// <summary>
@@ -3901,8 +3890,6 @@ namespace nspEasyAsuro2p0
         /// </summary>
         private void vF12PlaceVioXOnBoardFieldY(clsF11VioObject vio, Point pnt)
         {
-            Image img;
-
             if (_vioPbdArr[pnt.X, pnt.Y] != null)
             {
                 throw (new Exception("Field [" + pnt.X.ToString() + "," + pnt.Y.ToString() + "] allready occupied."));
@@ -3912,8 +3899,7 @@ namespace nspEasyAsuro2p0
             vSetVioPanelSizeAndVioBoardPosition(vio);
             _vioPbdArr[pnt.X, pnt.Y] = vio;
             _vioCurMseSelVio = vio;
-            img = _clsSysCtl.imgGetVioButtonImageFromVioType(vio.eVioTyp);
-            vio.pnl.BackgroundImage = img;
+            vio.pnl.BackgroundImage = _clsSysCtl.imgGetVioButtonImageFromVioType(vio.eVioTyp);
             vio.pnl.BackgroundImageLayout = ImageLayout.Stretch;
             vio.pnl.Show();
         }
@@ -3963,7 +3949,6 @@ namespace nspEasyAsuro2p0
         /// </summary>
         private void vReconnectAllGotoViosDataSource()
         {
-            clsF11VioObject vio;
             ComboBox cbx;
 
             foreach (clsF11VioObject vioTmp in _vioPbdArr)
@@ -3972,8 +3957,7 @@ namespace nspEasyAsuro2p0
                 {
                     if (vioTmp.eVioTyp == enuVioType.GTO)
                     {
-                        vio = vioTmp;
-                        cbx = (ComboBox)vio.pnl.Controls["Cbx000"];
+                        cbx = (ComboBox)vioTmp.pnl.Controls["Cbx000"];
                         cbx.DataSource = null;
                         cbx.DataSource = _lstLblNam;
                     }
@@ -3992,7 +3976,6 @@ namespace nspEasyAsuro2p0
         {
             string sCbx = cbx.Text;
             ComboBox cbxTmp;
-            clsF11VioObject vio;
 
             foreach (clsF11VioObject vioTmp in _vioPbdArr)
             {
@@ -4002,8 +3985,7 @@ namespace nspEasyAsuro2p0
                     {
                         if (vioTmp.pnl != (Panel)cbx.Parent)
                         {
-                            vio = vioTmp;
-                            cbxTmp = (ComboBox)vio.pnl.Controls["Cbx000"];
+                            cbxTmp = (ComboBox)vioTmp.pnl.Controls["Cbx000"];
                             if (cbxTmp.Text != "")
                             {
                                 if (cbxTmp.Text == cbx.Text)
@@ -4040,11 +4022,6 @@ namespace nspEasyAsuro2p0
 
         private void evtLabelVioComboBox000_KeyPress(object sender, KeyPressEventArgs e)
         {
-            ComboBox cbx;
-            char c;
-
-            cbx = (ComboBox)sender;
-            c = e.KeyChar;
         }
 
         private void evtLabelVioComboBox000_SelectedIndexChanged(object sender, EventArgs e)
@@ -4061,8 +4038,6 @@ namespace nspEasyAsuro2p0
             ComboBox cbx001 = (ComboBox)cbx000.Parent.Controls["Cbx001"];
             List<string> lstAsr = clsTokenTypes.lstGetListWithAsrRelatedStates(cbx000.Text);
             cbx001.DataSource = lstAsr; 
-            ComboBox cbx002 = (ComboBox)cbx001.Parent.Controls["Cbx002"];
-            Label lbl = (Label)cbx001.Parent.Controls["Lbl002"];
         }
 
         /// <summary>

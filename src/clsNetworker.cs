@@ -258,7 +258,7 @@ using System.Timers;
 	    /// <returns>A Network alive request message.</returns>
 	    private stuIrm utsCreateAnNetworkAliveRequestMessage()
 		{
-            stuIrm utsIrm = new stuIrm
+            return new stuIrm
 			                    {
 			                        yTgmSdr = _yComNwa,
 			                        yTgmAds = _yRbtNwa,
@@ -266,7 +266,6 @@ using System.Timers;
 			                        eMsgCmd = enuXrmCmd.NetworkAliveRequest,
 			                        yaMsgDta = null
 			                    };
-			return utsIrm;
 		}
 
 	    /// <summary>

@@ -143,9 +143,6 @@ namespace nspEasyAsuro2p0
 
         public void vF81TxModeIncomingDataHandler(stuIrm utsIrm)
         {
-            var utsComportSettings = new stuComportSettings();
-            byte[] yaTxPkg;
-
             switch (utsIrm.eMsgTyp)
             {
                 case enuXrmTyp.System:
@@ -153,15 +150,13 @@ namespace nspEasyAsuro2p0
                     {
                         case enuXrmCmd.SystemComportSettingsRequest:
                             // Needs at least seven data bytes, or indexing throws.
-                            utsComportSettings = utsConvertSevenBytesArrayToComportSettings(utsIrm.yaMsgDta);
-                            _ser.vF91InitSerialPort(utsComportSettings);
+                            _ser.vF91InitSerialPort(utsConvertSevenBytesArrayToComportSettings(utsIrm.yaMsgDta));
                             break;
                     }
                     break;
                 // Every non-system message type is framed and sent.
                 default:
-                    yaTxPkg = yaHandleConvertingInternalRobotMessageToPackage(utsIrm);
-                    vF81TxModeOutgoingDataHandler(yaTxPkg);
+                    vF81TxModeOutgoingDataHandler(yaHandleConvertingInternalRobotMessageToPackage(utsIrm));
                     break;
             }
         }
@@ -393,8 +388,7 @@ namespace nspEasyAsuro2p0
                     i++;
                 }
             }
-            var yRobotStatus = (byte) ((byte) utsIntRbtMsg.eRbtPwuSte << 5 | (byte) utsIntRbtMsg.eRbtPgeSte);
-            yTxBuf[i++] = yRobotStatus;
+            yTxBuf[i++] = (byte) ((byte) utsIntRbtMsg.eRbtPwuSte << 5 | (byte) utsIntRbtMsg.eRbtPgeSte);
 
             // Checksum slot is zeroed so the summing below leaves it out.
             yTxBuf[i] = 0;
@@ -422,8 +416,7 @@ namespace nspEasyAsuro2p0
             // Wraps at 256: 254 plus 2 gives 0.
             _yTxPkgNum += PKG_NUM_STEP;
 
-            byte[] yaTxBuf = yaCreatePackage(utsIntRbtMsg, _yTxPkgNum);
-            return yaTxBuf;
+            return yaCreatePackage(utsIntRbtMsg, _yTxPkgNum);
         }
 
         private static readonly object objLoc = new object();

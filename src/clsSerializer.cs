@@ -102,9 +102,7 @@ namespace nspEasyAsuro2p0
             // bytes from waiting for another event.
             while (_oSerPor.BytesToRead != 0)
             {
-                byte yRxChr;
-                yRxChr = (byte)_oSerPor.ReadByte();
-                this.vF91RxModeOutgoingDataHandler(yRxChr);
+                this.vF91RxModeOutgoingDataHandler((byte)_oSerPor.ReadByte());
             }
         }
 

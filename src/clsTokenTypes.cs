@@ -36,7 +36,7 @@ namespace nspEasyAsuro2p0
             string sAsrSte;
             byte yTknVal;
             byte yCbxCnt;
-            string sLblTxt = "";
+            string sLblTxt;
 
             int category;
 
@@ -76,19 +76,16 @@ namespace nspEasyAsuro2p0
                     // Only "state" children become tokens; the other children are skipped here.
                     if (xnState.Name == "state")
                     {
-                        string sTempValue;
-                        sTempValue = xnState.Attributes[1].Value;
                         // The token value is parsed as hexadecimal, so "1F" gives 31; values above
                         // "FF" throw.
-                        yTknVal = System.Convert.ToByte(sTempValue, 16);
+                        yTknVal = System.Convert.ToByte(xnState.Attributes[1].Value, 16);
 
                         sAsrSte = xnState.Attributes[2 + category].Value;
 
 
-                        stuAsrTkn stuAsrTknDta = new stuAsrTkn(sTknIde, yTknVal, sTknTyp, sAsrNam, sAsrSte, yCbxCnt, sLblTxt);
                         // One row is added per state, so a single sactor with three states yields
                         // three rows sharing one name.
-                        _lstAsrTkn.Add(stuAsrTknDta);
+                        _lstAsrTkn.Add(new stuAsrTkn(sTknIde, yTknVal, sTknTyp, sAsrNam, sAsrSte, yCbxCnt, sLblTxt));
                     }
                 }
             }
@@ -164,16 +161,13 @@ namespace nspEasyAsuro2p0
         /// </summary>
         public static byte yGetTokenTypeFromActorSensorNameAndState(string sNam, string sSte)
         {
-            byte yTknVal;
-
             foreach (stuAsrTkn stuAsrTkn in _lstAsrTkn)
             {
                 if (stuAsrTkn.sAsrNam == sNam)
                 {
                     if (stuAsrTkn.sAsrSte == sSte)
                     {
-                        yTknVal = stuAsrTkn.yTknVal;
-                        return yTknVal;
+                        return stuAsrTkn.yTknVal;
                     }
                 }
             }

@@ -22,11 +22,6 @@ namespace nspEasyAsuro2p0
         /// </summary>
         public clsVioFilesHandler()
         {
-            string sAppPth;
-
-            // Retrieve path of this application
-            sAppPth = Application.ExecutablePath;
-
             // Add standard path for Hmi VIO package files
             string sHmiPth = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 
@@ -38,7 +33,7 @@ namespace nspEasyAsuro2p0
             if (Directory.Exists(_sVioFilFdrPth) == false)
             {
                 /* Try to create the directory. */
-                DirectoryInfo di = Directory.CreateDirectory(_sVioFilFdrPth);
+                Directory.CreateDirectory(_sVioFilFdrPth);
             }
 
         }
@@ -82,14 +77,10 @@ namespace nspEasyAsuro2p0
 
             saveXmlWriter.WriteStartElement("Vios");
 
-            clsF11VioObject oVio;
-
-
             // The foreach walks a 2D array in row-major order; empty cells are null and are
             // skipped.
-            foreach (clsF11VioObject oVioA in vioPbdArr)
+            foreach (clsF11VioObject oVio in vioPbdArr)
             {
-                oVio = oVioA;
                 if (oVio != null)
                 {
                     {

@@ -469,8 +469,7 @@ namespace nspEasyAsuro2p0
 
 
          // Tool Strip button width
-         int iTspBtnWdtPix =(  (cstProgrammer.iNofTspBtnHrzPix * this.Width) / cstProgrammer.iNofRefScrHrzPix);
-         _iTspBtnWdtPix = iTspBtnWdtPix;
+         _iTspBtnWdtPix =(  (cstProgrammer.iNofTspBtnHrzPix * this.Width) / cstProgrammer.iNofRefScrHrzPix);
 
 
          _iTspBtnHgtPix = this.tspVioTyp.Height;
@@ -519,14 +518,11 @@ namespace nspEasyAsuro2p0
       private void vHandleTxModeIncomingIrmMessages(stuIrm utsIrm)
       {
 
-         enuXrmTyp eMsgTyp = utsIrm.eMsgTyp;
-         switch (eMsgTyp)
+         switch (utsIrm.eMsgTyp)
          {
             case enuXrmTyp.Internal:
                {
-                  enuXrmCmd enuRcvCmd = utsIrm.eMsgCmd;
-
-                  switch (enuRcvCmd)
+                  switch (utsIrm.eMsgCmd)
                   {
                      case enuXrmCmd.InternalRobotPowerUpStateChangeMessage:
 
@@ -563,9 +559,7 @@ namespace nspEasyAsuro2p0
 
             case enuXrmTyp.Program:
                {
-                  enuXrmCmd enuRcvCmd = utsIrm.eMsgCmd;
-
-                  switch (enuRcvCmd)
+                  switch (utsIrm.eMsgCmd)
                   {
                      // Incoming acknowledgements only set a flag. The controller picks the flag up
                      // on its next Idle tick, on the UI thread, so screen updates are never made on
@@ -618,9 +612,7 @@ namespace nspEasyAsuro2p0
 
             case enuXrmTyp.System:
                {
-                  enuXrmCmd enuRcvCmd = utsIrm.eMsgCmd;
-
-                  switch (enuRcvCmd)
+                  switch (utsIrm.eMsgCmd)
                   {
 
                      case enuXrmCmd.SystemRccRoomStateMachineAliveResponse:
@@ -647,9 +639,7 @@ namespace nspEasyAsuro2p0
 
             case enuXrmTyp.Robot:
                {
-                  enuXrmCmd enuRcvCmd = utsIrm.eMsgCmd;
-
-                  switch (enuRcvCmd)
+                  switch (utsIrm.eMsgCmd)
                   {
                      #region Robot statemachine to GUI statemachine (a this point it works as an own process) ...
 
@@ -2404,8 +2394,6 @@ namespace nspEasyAsuro2p0
          // block, so the arrow stays on screen for as long as its sound plays.
          this._frmComArr = new frmF06CommunicationArrow();
 
-
-         this._pbxComArr = new PictureBox();
 
          this._pbxComArr = (PictureBox)this._frmComArr.Controls["pbxComArrUpp"];
          // Set its size to the size of the image ...
