@@ -3460,7 +3460,7 @@ namespace nspEasyAsuro2p0
         }
 
 
-        private Label tbxCreateLabel000(Panel pnl)
+        private Label lblCreateLabel000(Panel pnl)
         {
             Label lbl = new Label();
             lbl.Name = "Lbl000";
@@ -3469,7 +3469,7 @@ namespace nspEasyAsuro2p0
         }
 
 
-        private Label tbxCreateLabel001(Panel pnl)
+        private Label lblCreateLabel001(Panel pnl)
         {
             Label lbl = new Label();
             lbl.Name = "Lbl001";
@@ -3478,7 +3478,7 @@ namespace nspEasyAsuro2p0
         }
 
 
-        private Label tbxCreateLabel002(Panel pnl)
+        private Label lblCreateLabel002(Panel pnl)
         {
             Label lbl = new Label();
             lbl.Name = "Lbl002";
@@ -3616,7 +3616,7 @@ namespace nspEasyAsuro2p0
                     break;
                 case enuVioType.SPD:
                     cbx000 = cbxCreateCombobox000(vio.pnl);
-                    tbxCreateLabel000(vio.pnl);
+                    lblCreateLabel000(vio.pnl);
                     cbx000.DataSource = lstCreateListWithUniqueValidRobotSpeedsInCentimetersPerSecond();
                     if (lstCbxTxt.Count != 0)
                     {
@@ -3629,7 +3629,7 @@ namespace nspEasyAsuro2p0
                     }
 
                     cbx001 = cbxCreateCombobox001(vio.pnl);
-                    tbxCreateLabel001(vio.pnl);
+                    lblCreateLabel001(vio.pnl);
                     cbx001.DataSource = lstCreateListWithUniqueValidRobotSpeedsInCentimetersPerSecond();
                     if (lstCbxTxt.Count != 0)
                     {
@@ -3643,7 +3643,7 @@ namespace nspEasyAsuro2p0
                     break;
                 case enuVioType.DSP:
                     cbx000 = cbxCreateCombobox000(vio.pnl);
-                    tbxCreateLabel000(vio.pnl);
+                    lblCreateLabel000(vio.pnl);
                     cbx000.DataSource = lstCreateListWithUniqueValidRobotDeltaSpeedsInUnits();
                     if (lstCbxTxt.Count != 0)
                     {
@@ -3655,7 +3655,7 @@ namespace nspEasyAsuro2p0
                     }
 
                     cbx001 = cbxCreateCombobox001(vio.pnl);
-                    tbxCreateLabel001(vio.pnl);
+                    lblCreateLabel001(vio.pnl);
                     cbx001.DataSource = this.lstCreateListWithUniqueValidRobotDeltaSpeedsInUnits();
                     if (lstCbxTxt.Count != 0)
                     {
@@ -3669,7 +3669,7 @@ namespace nspEasyAsuro2p0
                     break;
                 case enuVioType.DLY:
                     cbx000 = cbxCreateCombobox000(vio.pnl);
-                    tbxCreateLabel000(vio.pnl);
+                    lblCreateLabel000(vio.pnl);
 
                     for (iAsrCnt = 0; iAsrCnt < 256; iAsrCnt++)
                     {
@@ -3695,7 +3695,7 @@ namespace nspEasyAsuro2p0
                         cbx001 = cbxCreateCombobox001(vio.pnl);
                         cbx001.SelectedIndexChanged += new EventHandler(this.evtActorSensorVioComboBox001_SelectedIndexChanged);
                         cbx002 = cbxCreateCombobox002(vio.pnl);
-                        tbxCreateLabel002(vio.pnl);
+                        lblCreateLabel002(vio.pnl);
                         if (vio.eVioTyp == enuVioType.ACT)
                         {
                             cbx000.DataSource = clsTokenTypes.lstGetListWithAllDifferentActorTypes();

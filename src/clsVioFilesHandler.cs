@@ -232,7 +232,7 @@ namespace nspEasyAsuro2p0
         // ************************************************************************************************************
         #region Loading functions
 
-        public XmlDocument bF16LoadAllBoardViosFmFile(string sVioFilFdrPth)
+        public XmlDocument xmlF16LoadAllBoardViosFmFile(string sVioFilFdrPth)
         {
 
             // Show the OpenFileDialog

@@ -224,8 +224,8 @@ namespace nspEasyAsuro2p0
                         break;
                     case enuVioType.GTO:
                         stuJumpDataListItem myJumpDataListItem = new stuJumpDataListItem();
-                        ComboBox cbx001 = (ComboBox)curVio.pnl.Controls["Cbx000"];
-                        myJumpDataListItem.sLblNam = cbx001.Text;
+                        ComboBox cbxGtoLbl = (ComboBox)curVio.pnl.Controls["Cbx000"];
+                        myJumpDataListItem.sLblNam = cbxGtoLbl.Text;
                         _lstTknDta.Add(new stuTokenDataListItem((Byte)enuTokenTypes.COM_TKN_GTO, _clsSysCtl.sFindVioNameByVioType(enuVioType.GTO)));
                         _lstTknDta.Add(new stuTokenDataListItem((Byte)enuTokenTypes.COM_TKN_ARG, "GotoAddress"));
                         // Records the index of the placeholder argument token, which is patched
@@ -354,8 +354,8 @@ namespace nspEasyAsuro2p0
                     case enuVioType.DLY:
                         {
                             _lstTknDta.Add(new stuTokenDataListItem((Byte)enuTokenTypes.COM_TKN_DLY, _clsSysCtl.sFindVioNameByVioType(enuVioType.DLY)));
-                            ComboBox cbx002 = (ComboBox)curVio.pnl.Controls["Cbx000"];
-                            yArg = Convert.ToByte(cbx002.SelectedItem);
+                            ComboBox cbxDly = (ComboBox)curVio.pnl.Controls["Cbx000"];
+                            yArg = Convert.ToByte(cbxDly.SelectedItem);
                             _lstTknDta.Add(new stuTokenDataListItem(yArg, "Delay value"));
                             pntVio = (Point)curVio.pntNxtVio0;
                         }
@@ -376,8 +376,8 @@ namespace nspEasyAsuro2p0
                         break;
                     case enuVioType.DSP:
                         _lstTknDta.Add(new stuTokenDataListItem((Byte)enuTokenTypes.COM_TKN_DSP, _clsSysCtl.sFindVioNameByVioType(enuVioType.DSP)));
-                        ComboBox cbx02 = (ComboBox)curVio.pnl.Controls["Cbx000"];
-                        int iDelt = Convert.ToInt32(cbx02.SelectedItem);
+                        ComboBox cbxDspLft = (ComboBox)curVio.pnl.Controls["Cbx000"];
+                        int iDelt = Convert.ToInt32(cbxDspLft.SelectedItem);
                         // The delta is negated and stored as a two's complement byte: an input of
                         // 5 gives -5, plus 256 = 251; an input of -5 gives 5. Values outside -255
                         // to 0 for the negated result fail in Convert.ToByte.
@@ -388,8 +388,8 @@ namespace nspEasyAsuro2p0
                         }
                         yArg = Convert.ToByte(iDelt);
                         _lstTknDta.Add(new stuTokenDataListItem(yArg, "Delta Speed Left"));
-                        ComboBox cbx03 = (ComboBox)curVio.pnl.Controls["Cbx001"];
-                        iDelt = Convert.ToInt32(cbx03.SelectedItem);
+                        ComboBox cbxDspRgt = (ComboBox)curVio.pnl.Controls["Cbx001"];
+                        iDelt = Convert.ToInt32(cbxDspRgt.SelectedItem);
                         iDelt *= -1;
                         if (iDelt < 0)
                         {

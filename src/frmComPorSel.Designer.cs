@@ -25,7 +25,7 @@ namespace nspEasyAsuro2p0
             this.cbxComPorSel.Name = "cbxComPorSel";
             this.cbxComPorSel.Size = new System.Drawing.Size(87, 21);
             this.cbxComPorSel.TabIndex = 0;
-            this.cbxComPorSel.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.cbxComPorSel.SelectedIndexChanged += new System.EventHandler(this.cbxComPorSel_SelectedIndexChanged);
             // 
             // frmComPorSel
             // 

@@ -35,7 +35,7 @@ namespace nspEasyAsuro2p0
             }
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbxComPorSel_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Binding DataSource in the constructor can raise this event before any callback is
             // set, so null must be skipped.

@@ -317,7 +317,7 @@ namespace nspEasyAsuro2p0
 
          // It's done in the moment they press the 'VIO' button on the tool strip.
          string sVioTag = ((ToolStripButton)sender).Tag.ToString();
-         enuVioType eVioTyp = iFindVioTypeByStringName(sVioTag);
+         enuVioType eVioTyp = eFindVioTypeByStringName(sVioTag);
 
          List<string> lstDbgOut = new List<string>();
 
@@ -806,12 +806,12 @@ namespace nspEasyAsuro2p0
       private void btnDbgCbxTst001_Click(object sender, EventArgs e)
       {
 
-         stuIrm sTestIrmOut_01 = new stuIrm();
-         sTestIrmOut_01.eMsgTyp = enuXrmTyp.Network;
-         sTestIrmOut_01.eMsgCmd = enuXrmCmd.NetworkAliveRequest;
+         stuIrm utsIrm = new stuIrm();
+         utsIrm.eMsgTyp = enuXrmTyp.Network;
+         utsIrm.eMsgCmd = enuXrmCmd.NetworkAliveRequest;
 
 
-         this.vF01RxModeOutgoingDataHandler(sTestIrmOut_01);
+         this.vF01RxModeOutgoingDataHandler(utsIrm);
       }
 
       private void btnDbgRbtTst001_Click(object sender, EventArgs e)
@@ -894,7 +894,7 @@ namespace nspEasyAsuro2p0
       }
 
 
-      public enuVioType iFindVioTypeByStringName(string sVioNam)
+      public enuVioType eFindVioTypeByStringName(string sVioNam)
       {
          for(int iVioTypCnt =0; iVioTypCnt < (int)enuVioType.VIO_CNT; iVioTypCnt++)
          {
@@ -1107,10 +1107,10 @@ namespace nspEasyAsuro2p0
 
       private void vTxModeSendIrm(enuXrmTyp eMsgTyp, enuXrmCmd eMsgCmd)
       {
-         stuIrm sTestIrmOut = new stuIrm();
-         sTestIrmOut.eMsgTyp = eMsgTyp;
-         sTestIrmOut.eMsgCmd = eMsgCmd;
-         vF01TxModeOutgoingDataHandler(sTestIrmOut);
+         stuIrm utsIrm = new stuIrm();
+         utsIrm.eMsgTyp = eMsgTyp;
+         utsIrm.eMsgCmd = eMsgCmd;
+         vF01TxModeOutgoingDataHandler(utsIrm);
       }
 
 
@@ -1881,7 +1881,7 @@ namespace nspEasyAsuro2p0
       private void vSystemController()
       {
 
-         byte[] bToken;
+         byte[] yaTkn;
          stuIrm utsInternalRxModeMessageOut;
          utsInternalRxModeMessageOut = new stuIrm();
 
@@ -1934,11 +1934,11 @@ namespace nspEasyAsuro2p0
             case enuSysCtlSte.DownloadRequest:
                #region Download request
 
-               bToken = _clsF12VioPlc.yaTknLst;
+               yaTkn = _clsF12VioPlc.yaTknLst;
 
                // An empty board gives an empty token list. The request is dropped here and the
                // state goes back to Idle without sending anything.
-               if (bToken.Length == 0)
+               if (yaTkn.Length == 0)
                {
                   clsSpeakText.vSpeakText("Sis 41, empty token list");
                   _eSysCtlSte = enuSysCtlSte.Idle;
@@ -1950,10 +1950,10 @@ namespace nspEasyAsuro2p0
 
                utsIrm.eMsgTyp = enuXrmTyp.Program;
                utsIrm.eMsgCmd = enuXrmCmd.ProgramDownloadRequest;
-               utsIrm.yaMsgDta = bToken;
+               utsIrm.yaMsgDta = yaTkn;
                // The length is cast to a byte, so a token list longer than 255 bytes gives a
                // length that no longer matches the array; for example 300 bytes gives 44.
-               utsIrm.yMsgLen = (byte)bToken.Length;
+               utsIrm.yMsgLen = (byte)yaTkn.Length;
 
 
                vF01RxModeOutgoingDataHandler( utsIrm);
@@ -1977,11 +1977,11 @@ namespace nspEasyAsuro2p0
 
                utsInternalRxModeMessageOut.eMsgTyp = enuXrmTyp.Program;
                utsInternalRxModeMessageOut.eMsgCmd = enuXrmCmd.ProgramDownloadAndRunRequest;
-               bToken = _clsF12VioPlc.yaTknLst;
-               utsInternalRxModeMessageOut.yaMsgDta = bToken;
+               yaTkn = _clsF12VioPlc.yaTknLst;
+               utsInternalRxModeMessageOut.yaMsgDta = yaTkn;
                // This path does not check for an empty token list the way DownloadRequest does, so
                // an empty list goes out with length 0.
-               utsInternalRxModeMessageOut.yMsgLen  = (byte)bToken.Length;
+               utsInternalRxModeMessageOut.yMsgLen  = (byte)yaTkn.Length;
 
                vF01RxModeOutgoingDataHandler( utsInternalRxModeMessageOut);
                _eSysCtlSte = enuSysCtlSte.Idle;
@@ -2230,7 +2230,7 @@ namespace nspEasyAsuro2p0
 
       private void tmiMaiFilLoa_Click(object sender, EventArgs e)
       {
-         XmlDocument xmlVioDoc = _clsF16VioFilHdl.bF16LoadAllBoardViosFmFile("");
+         XmlDocument xmlVioDoc = _clsF16VioFilHdl.xmlF16LoadAllBoardViosFmFile("");
          if (xmlVioDoc != null)
          {
             _clsF12VioPlc.vClearVioBoard();
@@ -2250,7 +2250,7 @@ namespace nspEasyAsuro2p0
 
       private void btnLoaVioFrmFile_Click(object sender, EventArgs e)
       {
-         XmlDocument xmlVioDoc = _clsF16VioFilHdl.bF16LoadAllBoardViosFmFile( "");
+         XmlDocument xmlVioDoc = _clsF16VioFilHdl.xmlF16LoadAllBoardViosFmFile( "");
          if (xmlVioDoc != null)
          {
             _clsF12VioPlc.vClearVioBoard();
