@@ -154,8 +154,8 @@ namespace nspEasyAsuro2p0
          if (System.IO.File.Exists(".\\hvw.dbg") == false)
          {
             // Remove debug panel
-            this.panel1.Visible = false;
-            this.panel2.Visible = false;
+            this.pnlDbgBtn.Visible = false;
+            this.pnlDbgLst.Visible = false;
 
          }
  
@@ -2199,7 +2199,7 @@ namespace nspEasyAsuro2p0
       #endregion
 
 
-      private void button2_Click(object sender, EventArgs e)
+      private void btnStaRbtStm_Click(object sender, EventArgs e)
       {
          stuIrm stuRobStmStaReq = clsIrm.utsIrm(enuXrmTyp.Internal, enuXrmCmd.InternalRobotStateMachineStartRequest);
          this.vF01RxModeOutgoingDataHandler(stuRobStmStaReq);
@@ -2381,7 +2381,7 @@ namespace nspEasyAsuro2p0
 
       }
 
-      private void button3_Click(object sender, EventArgs e)
+      private void btnShwComArr_Click(object sender, EventArgs e)
       {
          vShowCommunicationArrow(false);
       }
@@ -2519,19 +2519,19 @@ namespace nspEasyAsuro2p0
          this.tlpVioCom = new System.Windows.Forms.TableLayoutPanel();
          this.tspVioTyp = new System.Windows.Forms.ToolStrip();
          this.tsbVioSta = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton3 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton4 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton5 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton6 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton7 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton8 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton9 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton10 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton11 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton12 = new System.Windows.Forms.ToolStripButton();
-         this.toolStripButton13 = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioSto = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioIff = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioThn = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioEls = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioAct = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioSns = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioGto = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioLbl = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioDly = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioSpd = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioDsp = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioSwi = new System.Windows.Forms.ToolStripButton();
+         this.tsbVioRti = new System.Windows.Forms.ToolStripButton();
          this.tspRbtCom = new System.Windows.Forms.ToolStrip();
          this.tsbRcs = new System.Windows.Forms.ToolStripButton();
          this.tspVioCmd = new System.Windows.Forms.ToolStrip();
@@ -2540,12 +2540,12 @@ namespace nspEasyAsuro2p0
          this.tsbDlr = new System.Windows.Forms.ToolStripButton();
          this.tsbRst = new System.Windows.Forms.ToolStripButton();
          this.pnlVioGrd = new System.Windows.Forms.Panel();
-         this.panel2 = new System.Windows.Forms.Panel();
+         this.pnlDbgLst = new System.Windows.Forms.Panel();
          this.btnShwTknLst = new System.Windows.Forms.Button();
          this.btnShwVioDtaInnLbx = new System.Windows.Forms.Button();
          this.lbxDbgVioDta = new System.Windows.Forms.ListBox();
          this.lbxVioLst = new System.Windows.Forms.ListBox();
-         this.panel1 = new System.Windows.Forms.Panel();
+         this.pnlDbgBtn = new System.Windows.Forms.Panel();
          this.comboBox1 = new System.Windows.Forms.ComboBox();
          this.btnSpeTst = new System.Windows.Forms.Button();
          this.btnShwAllStmSts = new System.Windows.Forms.Button();
@@ -2559,10 +2559,10 @@ namespace nspEasyAsuro2p0
          this.btnComPorSetTst = new System.Windows.Forms.Button();
          this.btnDbgRbtTst003 = new System.Windows.Forms.Button();
          this.btnDbgRbtTst004 = new System.Windows.Forms.Button();
-         this.button2 = new System.Windows.Forms.Button();
+         this.btnStaRbtStm = new System.Windows.Forms.Button();
          this.timer1 = new System.Windows.Forms.Timer(this.components);
          this.button1 = new System.Windows.Forms.Button();
-         this.button3 = new System.Windows.Forms.Button();
+         this.btnShwComArr = new System.Windows.Forms.Button();
          this.mnuStp.SuspendLayout();
          this.spcSysCtl.Panel1.SuspendLayout();
          this.spcSysCtl.Panel2.SuspendLayout();
@@ -2572,8 +2572,8 @@ namespace nspEasyAsuro2p0
          this.tspRbtCom.SuspendLayout();
          this.tspVioCmd.SuspendLayout();
          this.pnlVioGrd.SuspendLayout();
-         this.panel2.SuspendLayout();
-         this.panel1.SuspendLayout();
+         this.pnlDbgLst.SuspendLayout();
+         this.pnlDbgBtn.SuspendLayout();
          this.SuspendLayout();
          // 
          // mnuStp
@@ -2676,19 +2676,19 @@ namespace nspEasyAsuro2p0
          this.tspVioTyp.ImeMode = System.Windows.Forms.ImeMode.NoControl;
          this.tspVioTyp.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsbVioSta,
-            this.toolStripButton1,
-            this.toolStripButton2,
-            this.toolStripButton3,
-            this.toolStripButton4,
-            this.toolStripButton5,
-            this.toolStripButton6,
-            this.toolStripButton7,
-            this.toolStripButton8,
-            this.toolStripButton9,
-            this.toolStripButton10,
-            this.toolStripButton11,
-            this.toolStripButton12,
-            this.toolStripButton13});
+            this.tsbVioSto,
+            this.tsbVioIff,
+            this.tsbVioThn,
+            this.tsbVioEls,
+            this.tsbVioAct,
+            this.tsbVioSns,
+            this.tsbVioGto,
+            this.tsbVioLbl,
+            this.tsbVioDly,
+            this.tsbVioSpd,
+            this.tsbVioDsp,
+            this.tsbVioSwi,
+            this.tsbVioRti});
          this.tspVioTyp.Location = new System.Drawing.Point(0, 0);
          this.tspVioTyp.Name = "tspVioTyp";
          this.tspVioTyp.Padding = new System.Windows.Forms.Padding(0);
@@ -2712,188 +2712,188 @@ namespace nspEasyAsuro2p0
          this.tsbVioSta.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          this.tsbVioSta.Click += new System.EventHandler(this.tsbVioSta_Click);
          // 
-         // toolStripButton1
+         // tsbVioSto
          // 
-         this.toolStripButton1.AutoToolTip = false;
-         this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton1.Image")));
-         this.toolStripButton1.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton1.Name = "toolStripButton1";
-         this.toolStripButton1.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton1.Tag = "STO";
-         this.toolStripButton1.Text = "toolStripButton1";
-         this.toolStripButton1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioSto.AutoToolTip = false;
+         this.tsbVioSto.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioSto.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioSto.Image")));
+         this.tsbVioSto.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioSto.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioSto.Name = "tsbVioSto";
+         this.tsbVioSto.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioSto.Tag = "STO";
+         this.tsbVioSto.Text = "toolStripButton1";
+         this.tsbVioSto.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioSto.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton2
+         // tsbVioIff
          // 
-         this.toolStripButton2.AutoToolTip = false;
-         this.toolStripButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton2.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton2.Image")));
-         this.toolStripButton2.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton2.Name = "toolStripButton2";
-         this.toolStripButton2.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton2.Tag = "IFF";
-         this.toolStripButton2.Text = "toolStripButton2";
-         this.toolStripButton2.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton2.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioIff.AutoToolTip = false;
+         this.tsbVioIff.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioIff.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioIff.Image")));
+         this.tsbVioIff.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioIff.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioIff.Name = "tsbVioIff";
+         this.tsbVioIff.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioIff.Tag = "IFF";
+         this.tsbVioIff.Text = "toolStripButton2";
+         this.tsbVioIff.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioIff.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton3
+         // tsbVioThn
          // 
-         this.toolStripButton3.AutoToolTip = false;
-         this.toolStripButton3.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton3.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton3.Image")));
-         this.toolStripButton3.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton3.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton3.Name = "toolStripButton3";
-         this.toolStripButton3.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton3.Tag = "THN";
-         this.toolStripButton3.Text = "toolStripButton3";
-         this.toolStripButton3.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton3.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioThn.AutoToolTip = false;
+         this.tsbVioThn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioThn.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioThn.Image")));
+         this.tsbVioThn.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioThn.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioThn.Name = "tsbVioThn";
+         this.tsbVioThn.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioThn.Tag = "THN";
+         this.tsbVioThn.Text = "toolStripButton3";
+         this.tsbVioThn.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioThn.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton4
+         // tsbVioEls
          // 
-         this.toolStripButton4.AutoToolTip = false;
-         this.toolStripButton4.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton4.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton4.Image")));
-         this.toolStripButton4.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton4.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton4.Name = "toolStripButton4";
-         this.toolStripButton4.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton4.Tag = "ELS";
-         this.toolStripButton4.Text = "toolStripButton4";
-         this.toolStripButton4.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton4.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioEls.AutoToolTip = false;
+         this.tsbVioEls.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioEls.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioEls.Image")));
+         this.tsbVioEls.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioEls.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioEls.Name = "tsbVioEls";
+         this.tsbVioEls.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioEls.Tag = "ELS";
+         this.tsbVioEls.Text = "toolStripButton4";
+         this.tsbVioEls.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioEls.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton5
+         // tsbVioAct
          // 
-         this.toolStripButton5.AutoToolTip = false;
-         this.toolStripButton5.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton5.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton5.Image")));
-         this.toolStripButton5.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton5.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton5.Name = "toolStripButton5";
-         this.toolStripButton5.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton5.Tag = "ACT";
-         this.toolStripButton5.Text = "toolStripButton5";
-         this.toolStripButton5.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton5.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioAct.AutoToolTip = false;
+         this.tsbVioAct.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioAct.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioAct.Image")));
+         this.tsbVioAct.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioAct.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioAct.Name = "tsbVioAct";
+         this.tsbVioAct.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioAct.Tag = "ACT";
+         this.tsbVioAct.Text = "toolStripButton5";
+         this.tsbVioAct.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioAct.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton6
+         // tsbVioSns
          // 
-         this.toolStripButton6.AutoToolTip = false;
-         this.toolStripButton6.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton6.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton6.Image")));
-         this.toolStripButton6.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton6.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton6.Name = "toolStripButton6";
-         this.toolStripButton6.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton6.Tag = "SNS";
-         this.toolStripButton6.Text = "toolStripButton6";
-         this.toolStripButton6.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton6.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioSns.AutoToolTip = false;
+         this.tsbVioSns.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioSns.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioSns.Image")));
+         this.tsbVioSns.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioSns.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioSns.Name = "tsbVioSns";
+         this.tsbVioSns.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioSns.Tag = "SNS";
+         this.tsbVioSns.Text = "toolStripButton6";
+         this.tsbVioSns.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioSns.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton7
+         // tsbVioGto
          // 
-         this.toolStripButton7.AutoToolTip = false;
-         this.toolStripButton7.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton7.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton7.Image")));
-         this.toolStripButton7.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton7.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton7.Name = "toolStripButton7";
-         this.toolStripButton7.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton7.Tag = "GTO";
-         this.toolStripButton7.Text = "toolStripButton7";
-         this.toolStripButton7.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton7.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioGto.AutoToolTip = false;
+         this.tsbVioGto.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioGto.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioGto.Image")));
+         this.tsbVioGto.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioGto.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioGto.Name = "tsbVioGto";
+         this.tsbVioGto.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioGto.Tag = "GTO";
+         this.tsbVioGto.Text = "toolStripButton7";
+         this.tsbVioGto.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioGto.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton8
+         // tsbVioLbl
          // 
-         this.toolStripButton8.AutoToolTip = false;
-         this.toolStripButton8.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton8.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton8.Image")));
-         this.toolStripButton8.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton8.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton8.Name = "toolStripButton8";
-         this.toolStripButton8.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton8.Tag = "LBL";
-         this.toolStripButton8.Text = "toolStripButton8";
-         this.toolStripButton8.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton8.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioLbl.AutoToolTip = false;
+         this.tsbVioLbl.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioLbl.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioLbl.Image")));
+         this.tsbVioLbl.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioLbl.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioLbl.Name = "tsbVioLbl";
+         this.tsbVioLbl.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioLbl.Tag = "LBL";
+         this.tsbVioLbl.Text = "toolStripButton8";
+         this.tsbVioLbl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioLbl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton9
+         // tsbVioDly
          // 
-         this.toolStripButton9.AutoToolTip = false;
-         this.toolStripButton9.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton9.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton9.Image")));
-         this.toolStripButton9.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton9.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton9.Name = "toolStripButton9";
-         this.toolStripButton9.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton9.Tag = "DLY";
-         this.toolStripButton9.Text = "toolStripButton9";
-         this.toolStripButton9.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton9.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioDly.AutoToolTip = false;
+         this.tsbVioDly.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioDly.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioDly.Image")));
+         this.tsbVioDly.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioDly.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioDly.Name = "tsbVioDly";
+         this.tsbVioDly.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioDly.Tag = "DLY";
+         this.tsbVioDly.Text = "toolStripButton9";
+         this.tsbVioDly.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioDly.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton10
+         // tsbVioSpd
          // 
-         this.toolStripButton10.AutoToolTip = false;
-         this.toolStripButton10.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton10.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton10.Image")));
-         this.toolStripButton10.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton10.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton10.Name = "toolStripButton10";
-         this.toolStripButton10.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton10.Tag = "SPD";
-         this.toolStripButton10.Text = "toolStripButton10";
-         this.toolStripButton10.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton10.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioSpd.AutoToolTip = false;
+         this.tsbVioSpd.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioSpd.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioSpd.Image")));
+         this.tsbVioSpd.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioSpd.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioSpd.Name = "tsbVioSpd";
+         this.tsbVioSpd.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioSpd.Tag = "SPD";
+         this.tsbVioSpd.Text = "toolStripButton10";
+         this.tsbVioSpd.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioSpd.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton11
+         // tsbVioDsp
          // 
-         this.toolStripButton11.AutoToolTip = false;
-         this.toolStripButton11.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton11.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton11.Image")));
-         this.toolStripButton11.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton11.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton11.Name = "toolStripButton11";
-         this.toolStripButton11.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton11.Tag = "DSP";
-         this.toolStripButton11.Text = "toolStripButton11";
-         this.toolStripButton11.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton11.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioDsp.AutoToolTip = false;
+         this.tsbVioDsp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioDsp.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioDsp.Image")));
+         this.tsbVioDsp.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioDsp.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioDsp.Name = "tsbVioDsp";
+         this.tsbVioDsp.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioDsp.Tag = "DSP";
+         this.tsbVioDsp.Text = "toolStripButton11";
+         this.tsbVioDsp.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioDsp.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton12
+         // tsbVioSwi
          // 
-         this.toolStripButton12.AutoToolTip = false;
-         this.toolStripButton12.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton12.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton12.Image")));
-         this.toolStripButton12.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton12.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton12.Name = "toolStripButton12";
-         this.toolStripButton12.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton12.Tag = "SWI";
-         this.toolStripButton12.Text = "toolStripButton12";
-         this.toolStripButton12.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton12.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioSwi.AutoToolTip = false;
+         this.tsbVioSwi.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioSwi.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioSwi.Image")));
+         this.tsbVioSwi.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioSwi.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioSwi.Name = "tsbVioSwi";
+         this.tsbVioSwi.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioSwi.Tag = "SWI";
+         this.tsbVioSwi.Text = "toolStripButton12";
+         this.tsbVioSwi.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioSwi.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
-         // toolStripButton13
+         // tsbVioRti
          // 
-         this.toolStripButton13.AutoToolTip = false;
-         this.toolStripButton13.BackColor = System.Drawing.Color.Transparent;
-         this.toolStripButton13.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-         this.toolStripButton13.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton13.Image")));
-         this.toolStripButton13.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
-         this.toolStripButton13.ImageTransparentColor = System.Drawing.Color.Magenta;
-         this.toolStripButton13.Name = "toolStripButton13";
-         this.toolStripButton13.Size = new System.Drawing.Size(36, 30);
-         this.toolStripButton13.Tag = "RTI";
-         this.toolStripButton13.Text = "toolStripButton13";
-         this.toolStripButton13.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
-         this.toolStripButton13.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
+         this.tsbVioRti.AutoToolTip = false;
+         this.tsbVioRti.BackColor = System.Drawing.Color.Transparent;
+         this.tsbVioRti.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+         this.tsbVioRti.Image = ((System.Drawing.Image)(resources.GetObject("tsbVioRti.Image")));
+         this.tsbVioRti.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
+         this.tsbVioRti.ImageTransparentColor = System.Drawing.Color.Magenta;
+         this.tsbVioRti.Name = "tsbVioRti";
+         this.tsbVioRti.Size = new System.Drawing.Size(36, 30);
+         this.tsbVioRti.Tag = "RTI";
+         this.tsbVioRti.Text = "toolStripButton13";
+         this.tsbVioRti.MouseUp += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseUp);
+         this.tsbVioRti.MouseDown += new System.Windows.Forms.MouseEventHandler(this.evtVioBtn_MouseDown);
          // 
          // tspRbtCom
          // 
@@ -3004,8 +3004,8 @@ namespace nspEasyAsuro2p0
          // 
          this.pnlVioGrd.BackgroundImage = global::nspEasyAsuro2p0.Properties.Resources.Deep_Space_1920x1080_en_Mars_Met_Asuro_Met_Hubble_01;
          this.pnlVioGrd.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-         this.pnlVioGrd.Controls.Add(this.panel2);
-         this.pnlVioGrd.Controls.Add(this.panel1);
+         this.pnlVioGrd.Controls.Add(this.pnlDbgLst);
+         this.pnlVioGrd.Controls.Add(this.pnlDbgBtn);
          this.pnlVioGrd.Dock = System.Windows.Forms.DockStyle.Fill;
          this.pnlVioGrd.Location = new System.Drawing.Point(0, 0);
          this.pnlVioGrd.Name = "pnlVioGrd";
@@ -3013,16 +3013,16 @@ namespace nspEasyAsuro2p0
          this.pnlVioGrd.TabIndex = 0;
          this.pnlVioGrd.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlVioGrd_MouseDown);
          // 
-         // panel2
+         // pnlDbgLst
          // 
-         this.panel2.Controls.Add(this.btnShwTknLst);
-         this.panel2.Controls.Add(this.btnShwVioDtaInnLbx);
-         this.panel2.Controls.Add(this.lbxDbgVioDta);
-         this.panel2.Controls.Add(this.lbxVioLst);
-         this.panel2.Location = new System.Drawing.Point(555, 292);
-         this.panel2.Name = "panel2";
-         this.panel2.Size = new System.Drawing.Size(449, 296);
-         this.panel2.TabIndex = 18;
+         this.pnlDbgLst.Controls.Add(this.btnShwTknLst);
+         this.pnlDbgLst.Controls.Add(this.btnShwVioDtaInnLbx);
+         this.pnlDbgLst.Controls.Add(this.lbxDbgVioDta);
+         this.pnlDbgLst.Controls.Add(this.lbxVioLst);
+         this.pnlDbgLst.Location = new System.Drawing.Point(555, 292);
+         this.pnlDbgLst.Name = "pnlDbgLst";
+         this.pnlDbgLst.Size = new System.Drawing.Size(449, 296);
+         this.pnlDbgLst.TabIndex = 18;
          // 
          // btnShwTknLst
          // 
@@ -3066,27 +3066,27 @@ namespace nspEasyAsuro2p0
          this.lbxVioLst.Size = new System.Drawing.Size(260, 214);
          this.lbxVioLst.TabIndex = 12;
          // 
-         // panel1
+         // pnlDbgBtn
          // 
-         this.panel1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-         this.panel1.Controls.Add(this.comboBox1);
-         this.panel1.Controls.Add(this.btnSpeTst);
-         this.panel1.Controls.Add(this.btnShwAllStmSts);
-         this.panel1.Controls.Add(this.btnClrCtlBtnCol);
-         this.panel1.Controls.Add(this.btnDbgCbxTst001);
-         this.panel1.Controls.Add(this.btnStaVioItp);
-         this.panel1.Controls.Add(this.btnSavVioTooFil);
-         this.panel1.Controls.Add(this.btnLoaVioFrmFile);
-         this.panel1.Controls.Add(this.btnDbgRbtTst001);
-         this.panel1.Controls.Add(this.btnDbgRbtTst002);
-         this.panel1.Controls.Add(this.btnComPorSetTst);
-         this.panel1.Controls.Add(this.btnDbgRbtTst003);
-         this.panel1.Controls.Add(this.btnDbgRbtTst004);
-         this.panel1.Controls.Add(this.button2);
-         this.panel1.Location = new System.Drawing.Point(555, 13);
-         this.panel1.Name = "panel1";
-         this.panel1.Size = new System.Drawing.Size(347, 255);
-         this.panel1.TabIndex = 17;
+         this.pnlDbgBtn.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+         this.pnlDbgBtn.Controls.Add(this.comboBox1);
+         this.pnlDbgBtn.Controls.Add(this.btnSpeTst);
+         this.pnlDbgBtn.Controls.Add(this.btnShwAllStmSts);
+         this.pnlDbgBtn.Controls.Add(this.btnClrCtlBtnCol);
+         this.pnlDbgBtn.Controls.Add(this.btnDbgCbxTst001);
+         this.pnlDbgBtn.Controls.Add(this.btnStaVioItp);
+         this.pnlDbgBtn.Controls.Add(this.btnSavVioTooFil);
+         this.pnlDbgBtn.Controls.Add(this.btnLoaVioFrmFile);
+         this.pnlDbgBtn.Controls.Add(this.btnDbgRbtTst001);
+         this.pnlDbgBtn.Controls.Add(this.btnDbgRbtTst002);
+         this.pnlDbgBtn.Controls.Add(this.btnComPorSetTst);
+         this.pnlDbgBtn.Controls.Add(this.btnDbgRbtTst003);
+         this.pnlDbgBtn.Controls.Add(this.btnDbgRbtTst004);
+         this.pnlDbgBtn.Controls.Add(this.btnStaRbtStm);
+         this.pnlDbgBtn.Location = new System.Drawing.Point(555, 13);
+         this.pnlDbgBtn.Name = "pnlDbgBtn";
+         this.pnlDbgBtn.Size = new System.Drawing.Size(347, 255);
+         this.pnlDbgBtn.TabIndex = 17;
          // 
          // comboBox1
          // 
@@ -3215,15 +3215,15 @@ namespace nspEasyAsuro2p0
          this.btnDbgRbtTst004.UseVisualStyleBackColor = true;
          this.btnDbgRbtTst004.Click += new System.EventHandler(this.btnDbgRbtTst004_Click);
          // 
-         // button2
+         // btnStaRbtStm
          // 
-         this.button2.Location = new System.Drawing.Point(231, 73);
-         this.button2.Name = "button2";
-         this.button2.Size = new System.Drawing.Size(87, 36);
-         this.button2.TabIndex = 3;
-         this.button2.Text = "Start Robot Statemachine";
-         this.button2.UseVisualStyleBackColor = true;
-         this.button2.Click += new System.EventHandler(this.button2_Click);
+         this.btnStaRbtStm.Location = new System.Drawing.Point(231, 73);
+         this.btnStaRbtStm.Name = "btnStaRbtStm";
+         this.btnStaRbtStm.Size = new System.Drawing.Size(87, 36);
+         this.btnStaRbtStm.TabIndex = 3;
+         this.btnStaRbtStm.Text = "Start Robot Statemachine";
+         this.btnStaRbtStm.UseVisualStyleBackColor = true;
+         this.btnStaRbtStm.Click += new System.EventHandler(this.btnStaRbtStm_Click);
          // 
          // button1
          // 
@@ -3236,23 +3236,23 @@ namespace nspEasyAsuro2p0
          this.button1.Visible = false;
          this.button1.Click += new System.EventHandler(this.button1_Click);
          // 
-         // button3
+         // btnShwComArr
          // 
-         this.button3.Location = new System.Drawing.Point(374, 4);
-         this.button3.Name = "button3";
-         this.button3.Size = new System.Drawing.Size(55, 41);
-         this.button3.TabIndex = 5;
-         this.button3.Text = "button3";
-         this.button3.UseVisualStyleBackColor = true;
-         this.button3.Visible = false;
-         this.button3.Click += new System.EventHandler(this.button3_Click);
+         this.btnShwComArr.Location = new System.Drawing.Point(374, 4);
+         this.btnShwComArr.Name = "btnShwComArr";
+         this.btnShwComArr.Size = new System.Drawing.Size(55, 41);
+         this.btnShwComArr.TabIndex = 5;
+         this.btnShwComArr.Text = "button3";
+         this.btnShwComArr.UseVisualStyleBackColor = true;
+         this.btnShwComArr.Visible = false;
+         this.btnShwComArr.Click += new System.EventHandler(this.btnShwComArr_Click);
          // 
          // frmF01SysCtl
          // 
          this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
          this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
          this.ClientSize = new System.Drawing.Size(1016, 741);
-         this.Controls.Add(this.button3);
+         this.Controls.Add(this.btnShwComArr);
          this.Controls.Add(this.button1);
          this.Controls.Add(this.spcSysCtl);
          this.Controls.Add(this.mnuStp);
@@ -3288,8 +3288,8 @@ namespace nspEasyAsuro2p0
          this.tspVioCmd.ResumeLayout(false);
          this.tspVioCmd.PerformLayout();
          this.pnlVioGrd.ResumeLayout(false);
-         this.panel2.ResumeLayout(false);
-         this.panel1.ResumeLayout(false);
+         this.pnlDbgLst.ResumeLayout(false);
+         this.pnlDbgBtn.ResumeLayout(false);
          this.ResumeLayout(false);
          this.PerformLayout();
 
@@ -3301,7 +3301,7 @@ namespace nspEasyAsuro2p0
       private System.Windows.Forms.SplitContainer spcSysCtl;
       private System.Windows.Forms.Panel pnlVioGrd;
       private System.Windows.Forms.Timer timer1;
-      private System.Windows.Forms.Button button2;
+      private System.Windows.Forms.Button btnStaRbtStm;
       private System.Windows.Forms.TableLayoutPanel tlpVioCom;
       private System.Windows.Forms.ListBox lbxDbgVioDta;
       private System.Windows.Forms.Button btnShwVioDtaInnLbx;
@@ -3318,22 +3318,22 @@ namespace nspEasyAsuro2p0
       private System.Windows.Forms.Button btnSavVioTooFil;
       private System.Windows.Forms.Button btnShwTknLst;
       private System.Windows.Forms.ToolStripMenuItem tmiMaiFilSav;
-      private System.Windows.Forms.Panel panel1;
+      private System.Windows.Forms.Panel pnlDbgBtn;
       private System.Windows.Forms.ToolStrip tspVioTyp;
       private System.Windows.Forms.ToolStripButton tsbVioSta;
-      private System.Windows.Forms.ToolStripButton toolStripButton1;
-      private System.Windows.Forms.ToolStripButton toolStripButton2;
-      private System.Windows.Forms.ToolStripButton toolStripButton3;
-      private System.Windows.Forms.ToolStripButton toolStripButton4;
-      private System.Windows.Forms.ToolStripButton toolStripButton5;
-      private System.Windows.Forms.ToolStripButton toolStripButton6;
-      private System.Windows.Forms.ToolStripButton toolStripButton7;
-      private System.Windows.Forms.ToolStripButton toolStripButton8;
-      private System.Windows.Forms.ToolStripButton toolStripButton9;
-      private System.Windows.Forms.ToolStripButton toolStripButton10;
-      private System.Windows.Forms.ToolStripButton toolStripButton11;
-      private System.Windows.Forms.ToolStripButton toolStripButton12;
-      private System.Windows.Forms.ToolStripButton toolStripButton13;
+      private System.Windows.Forms.ToolStripButton tsbVioSto;
+      private System.Windows.Forms.ToolStripButton tsbVioIff;
+      private System.Windows.Forms.ToolStripButton tsbVioThn;
+      private System.Windows.Forms.ToolStripButton tsbVioEls;
+      private System.Windows.Forms.ToolStripButton tsbVioAct;
+      private System.Windows.Forms.ToolStripButton tsbVioSns;
+      private System.Windows.Forms.ToolStripButton tsbVioGto;
+      private System.Windows.Forms.ToolStripButton tsbVioLbl;
+      private System.Windows.Forms.ToolStripButton tsbVioDly;
+      private System.Windows.Forms.ToolStripButton tsbVioSpd;
+      private System.Windows.Forms.ToolStripButton tsbVioDsp;
+      private System.Windows.Forms.ToolStripButton tsbVioSwi;
+      private System.Windows.Forms.ToolStripButton tsbVioRti;
       private System.Windows.Forms.ToolStrip tspRbtCom;
       private System.Windows.Forms.ToolStripButton tsbRcs;
       private System.Windows.Forms.ToolStrip tspVioCmd;
@@ -3341,7 +3341,7 @@ namespace nspEasyAsuro2p0
       private System.Windows.Forms.ToolStripButton tsbRun;
       private System.Windows.Forms.ToolStripButton tsbDlr;
       private System.Windows.Forms.ToolStripButton tsbRst;
-      private System.Windows.Forms.Panel panel2;
+      private System.Windows.Forms.Panel pnlDbgLst;
       private System.Windows.Forms.Button btnClrCtlBtnCol;
       private System.Windows.Forms.Button btnShwAllStmSts;
       private System.Windows.Forms.Button btnSpeTst;
@@ -3349,7 +3349,7 @@ namespace nspEasyAsuro2p0
       private System.Windows.Forms.ToolStripMenuItem tmiMaiOptCpt;
       private System.Windows.Forms.ComboBox comboBox1;
       private System.Windows.Forms.Button button1;
-      private System.Windows.Forms.Button button3;
+      private System.Windows.Forms.Button btnShwComArr;
 
       #endregion
 

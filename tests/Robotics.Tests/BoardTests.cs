@@ -45,7 +45,7 @@ namespace Robotics.Tests
             fx.vClickField(0, 0);
             // On an empty board only the Start button is offered
             Assert.True(fx.tsi("tspVioTyp", "tsbVioSta").Enabled);
-            Assert.False(fx.tsi("tspVioTyp", "toolStripButton1").Enabled);
+            Assert.False(fx.tsi("tspVioTyp", "tsbVioSto").Enabled);
             fx.lstPlace(enuVioType.STA);
             Assert.Empty(fx.lstPlace(enuVioType.THN));
             Assert.Null(fx.plc[1, 0]);
@@ -241,7 +241,7 @@ namespace Robotics.Tests
         public void DebugPanelListsTheTokenProgramAndSavesTheBoard()
         {
             fx.vPlaceStartDrivingForwardStop();
-            Assert.True(fx.ctl<Panel>("panel1").Visible);
+            Assert.True(fx.ctl<Panel>("pnlDbgBtn").Visible);
 
             fx.ctl<Button>("btnStaVioItp").PerformClick();
 
